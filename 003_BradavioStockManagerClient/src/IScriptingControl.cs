@@ -26,7 +26,7 @@ namespace Bradavio.StockManager.Client
         /// <param name="scriptName"></param>
         /// <param name="args"></param>
         /// <returns></returns>
-        string InvokeScript(string scriptName, object[] args);
+        string InvokeScript(string scriptName, params object[] args);
         /// <summary>
         /// 通过脚本关闭
         /// </summary>

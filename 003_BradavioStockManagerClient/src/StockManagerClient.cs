@@ -12,46 +12,6 @@ using Bradavio.StockManager.Protocol.Commands;
 using Bradavio.StockManager.Client.Commands;
 
 namespace Bradavio.StockManager.Client {
-	/// <summary>
-	/// 主窗体中事件的委托类型
-	/// </summary>
-	public delegate void ClientEventHandler(object sender, ClientEventArgs e);
-
-    /// <summary>
-    /// 收到即时消息的委托类型
-    /// </summary>
-    public delegate void InstantMessageEventHandler(object sender, InstantMessageEventArgs e);
-
-    /// <summary>
-    /// 超时提示事件的委托类型
-    /// </summary>
-    public delegate void TimeOutNotifyEventHandler(object sender, TimeOutNotifyEventArgs e);
-
-    /// <summary>
-    /// 用户在线状态变化事件的委托类型
-    /// </summary>
-    public delegate void UserStatusEventHandler(object sender, UserStatusEventArgs e);
-
-    /// <summary>
-    /// 上传库存事件的委托类型
-    /// </summary>
-    public delegate void UploadStockEventHandler(object sender, UploadStockEventArgs e);
-
-    /// <summary>
-    /// 上传客户档案事件的委托类型
-    /// </summary>
-    public delegate void UploadCustomerEventHandler(object sender, UploadCustomerEventArgs e);
-
-    /// <summary>
-    /// 上传报价事件的委托类型
-    /// </summary>
-    public delegate void UploadQuotePriceEventHandler(object sender, UploadQuotePriceEventArgs e);
-
-    /// <summary>
-    /// 心跳事件的委托类型
-    /// </summary>
-    public delegate void HeartBeatEventHandler(object sender, HeartBeatEventArgs e);
-
     /// <summary>
     /// 客户端的类型，用于和服务端通信
     /// </summary>

@@ -1,6 +1,5 @@
 using Bradavio.StockManager.Protocol.Commands.V1;
 using Bradavio.StockManager.Protocol.CmdParameters;
-using Bradavio.StockManager.Protocol.Commands.Data;
 using Bradavio.StockManager.Protocol.Commands;
 
 namespace Bradavio.StockManager.Client.Commands

@@ -1,9 +1,7 @@
 using Bradavio.StockManager.Protocol.CmdParameters;
 
-using Bradavio.StockManager.Protocol.CmdParameters.Data;
 using Bradavio.StockManager.Protocol.CmdParameters.V1;
 using Bradavio.StockManager.Protocol.Commands;
-using Bradavio.StockManager.Protocol.Commands.Data;
 using Bradavio.StockManager.Protocol.Commands.V1;
 
 namespace Bradavio.StockManager.Client.Commands
