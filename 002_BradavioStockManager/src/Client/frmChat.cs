@@ -4,9 +4,6 @@ using System.Drawing;
 using System.Data;
 
 using Bradavio.StockManager.Protocol.CmdParameters.V1;
-using Bradavio.StockManager.Protocol.IO.Auxiliary;
-using Bradavio.StockManager.Protocol.IO.Workers;
-using Bradavio.StockManager.Protocol.IO;
 
 using Bradavio.StockManager.Client.Data;
 using System.Runtime.InteropServices;

@@ -1,0 +1,62 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Bradavio.StockManager.Client;
+using Xunit;
+
+namespace Bradavio.StockManager.Tests
+{
+    /// <summary>
+    /// Drives forms on the test's thread: pumps its messages and finds controls by name.
+    /// </summary>
+    public static class Ui
+    {
+        public static void Pump(Func<bool> done)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(watch.ElapsedMilliseconds < 15000, "timed out");
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                Control found = child.Name == name ? child : Find<Control>(child, name);
+                if (found != null) return (T)found;
+            }
+            return null;
+        }
+
+        public static Form OpenForm(string name, string text)
+        {
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Name == name && f.Text.Contains(text));
+        }
+
+        public static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// frmMain as Program.Main creates it, shown and signed in through its sign-in boxes.
+        /// </summary>
+        public static frmMain SignIn(string user, string password)
+        {
+            StandIn.Start();
+            frmMain main = new frmMain();
+            main.Show();
+            Find<TextBox>(main, "txtUserName").Text = user;
+            Find<TextBox>(main, "txtPassword").Text = password;
+            Find<Button>(main, "btnLogin").PerformClick();
+            return main;
+        }
+    }
+}
