@@ -14,10 +14,13 @@ namespace Bradavio.StockManager.Tests
     public static class StandIn
     {
         static readonly Lazy<MessageServer> server = new Lazy<MessageServer>(() => Program.StartMessageServer(Program.DefaultPort));
+        static readonly Lazy<UploadService> uploads = new Lazy<UploadService>(() => Program.StartUploadService(Program.DefaultUploadPort));
+        public static readonly string UploaderServer = "http://127.0.0.1:" + Program.DefaultUploadPort;
 
         public static void Start()
         {
             var unused = server.Value;
+            var unusedToo = uploads.Value;
         }
 
         public static StockManagerClient NewClient()

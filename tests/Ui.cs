@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
@@ -43,6 +44,32 @@ namespace Bradavio.StockManager.Tests
         public static void Call(object target, string method, params object[] args)
         {
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+
+        /// <summary>
+        /// Runs a modal dialog on this thread, answering each message box it opens and keeping
+        /// its text; closes the dialog once its button reads 关闭 and no box is open.
+        /// </summary>
+        public static List<string> Answering(DialogResult answer, Form dialog, Action run)
+        {
+            List<string> texts = new List<string>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                if (box != null)
+                {
+                    texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+                    box.DialogResult = answer;
+                }
+                else if (dialog.Visible && Find<Button>(dialog, "pausebtn").Text == "关闭")
+                    dialog.Close();
+            };
+            timer.Start();
+            run();
+            timer.Dispose();
+            return texts;
         }
 
         /// <summary>

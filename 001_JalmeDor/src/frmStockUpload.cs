@@ -407,7 +407,7 @@ namespace JalmeDor
 
             #endregion
         }
-        ICFileUpload ftu= new ICFileUpload();
+        ICFileUploader ftu= new ICFileUploader();
         public void makepackage()
         {
             // The zipped-file path is used only when the upload service reports that it is ready.

@@ -1,6 +1,6 @@
 using System.Windows;
-using StockManager.Client;
-using StockManager.Protocol;
+using Bradavio.StockManager.Client;
+using Bradavio.StockManager.Protocol;
 using System.Windows.Forms;
 
 namespace JalmeDor
@@ -21,7 +21,7 @@ namespace JalmeDor
         public override void InitUploader(ref FileUploader uploader, params object[] paramlist)
         {
             //init object
-            uploader = new SupStockFileUpload();
+            uploader = new ComStockFileUpload();
             //初始标题
             this.Text = "供应商库存导入";
             base.InitUploader(ref uploader, paramlist);
