@@ -47,24 +47,34 @@ namespace Bradavio.StockManager.Tests
         }
 
         /// <summary>
-        /// Runs a modal dialog on this thread, answering each message box it opens and keeping
-        /// its text; closes the dialog once its button reads 关闭 and no box is open.
+        /// Runs what opens modal dialogs on this thread, answering each message box and keeping
+        /// its text; an upload dialog whose button reads 关闭 (and no box open) has the reasons
+        /// in its error grid kept in listed, then is closed.
         /// </summary>
-        public static List<string> Answering(DialogResult answer, Form dialog, Action run)
+        public static List<string> Answering(DialogResult answer, Action run, List<string> listed = null)
         {
             List<string> texts = new List<string>();
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 50;
             timer.Tick += delegate
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                Form[] open = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray();
+                Form box = open.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
                 if (box != null)
                 {
                     texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
                     box.DialogResult = answer;
+                    return;
                 }
-                else if (dialog.Visible && Find<Button>(dialog, "pausebtn").Text == "关闭")
+                foreach (Form dialog in open)
+                {
+                    Button close = Find<Button>(dialog, "pausebtn");
+                    if (close == null || close.Text != "关闭") continue;
+                    if (listed != null)
+                        listed.AddRange(Find<DataGridView>(dialog, "dataGridView1").Rows.Cast<DataGridViewRow>()
+                            .Where(r => !r.IsNewRow).Select(r => (string)r.Cells[0].Value));
                     dialog.Close();
+                }
             };
             timer.Start();
             run();

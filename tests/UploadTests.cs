@@ -31,7 +31,7 @@ namespace Bradavio.StockManager.Tests
         static List<string> Upload(frmUploadBase dialog, string file, string includeField, DialogResult answer)
         {
             StandIn.Start();
-            return Ui.Answering(answer, dialog,
+            return Ui.Answering(answer,
                 () => dialog.StartUpload(StandIn.UploaderServer, file, includeField, "rnd" + Guid.NewGuid().ToString("N")));
         }
 

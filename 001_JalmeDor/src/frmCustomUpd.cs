@@ -49,9 +49,9 @@ namespace JalmeDor
             progressBar1.Value = (currentindex * 80 / rightlist.Count + 20);
             progressBar1.Visible = true;
 
-            // rightlist[0] is the header row, so the last data row sits at Count-1. Reaching it
-            // ends the upload; otherwise the next batch of up to ten is sent.
-            if (currentindex >= rightlist.Count - 1)
+            // rightlist[0] is the header row and EndIndex is the next row to send, so reaching
+            // Count ends the upload; otherwise the next batch of up to ten is sent.
+            if (currentindex >= rightlist.Count)
             {
                 promptlbl.Text = "上传完成...";
                 UploadCustomerParameter up = new UploadCustomerParameter();

@@ -277,8 +277,9 @@ namespace JalmeDor
             progressBar1.Value = currentindex * 80 / rightlist.Count + 20;
             progressBar1.Visible = true;
 
-            // rightlist.Count includes the header, so Count - 1 is the index of the last data row.
-            if (currentindex >= rightlist.Count - 1)
+            // EndIndex is the next row to send and rightlist.Count includes the header, so reaching
+            // Count means every data row has been sent.
+            if (currentindex >= rightlist.Count)
             {
                 DoUpLoadOK(sender, e);
                 return;

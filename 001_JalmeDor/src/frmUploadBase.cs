@@ -355,6 +355,9 @@ namespace JalmeDor
                     if (MessageBox.Show("出现错误：" + e.Message + "\n是否继续？", "出现错误", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                         return;
                 }
+                // The worker reports back through Invoke, so this form's handle is made here, on
+                // the UI thread, before the worker starts.
+                CreateHandle();
                 //开始上传文件
                 DoUploadFile(_uploader, filepath);
             }

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
+
+using JalmeDor;
 
 using Bradavio.StockManager.Protocol.CmdParameters.V1;
 using Bradavio.StockManager.Client.Data;
@@ -9,9 +12,9 @@ using Bradavio.StockManager.Client.Data;
 namespace Bradavio.StockManager.Client
 {
     /// <summary>
-    /// 主窗体：登录、好友列表、聊天窗口
+    /// 主窗体：登录、好友列表、聊天窗口，以及由脚本操纵的网页
     /// </summary>
-    public class frmMain : Form
+    public class frmMain : Form, IScriptingControl
     {
         private Panel panLogin;
         private Label lblUserName;
@@ -20,6 +23,7 @@ namespace Bradavio.StockManager.Client
         private TextBox txtPassword;
         private Button btnLogin;
         private ListBox lstFriends;
+        private WebBrowser browser;
         private Panel panStatus;
         private PictureBox picNetwork;
         private Label lblStatus;
@@ -29,6 +33,12 @@ namespace Bradavio.StockManager.Client
         private NotifyManage notifyManage = new NotifyManage();
         private List<UserInfo> friends = new List<UserInfo>();
         private Dictionary<int, frmChat> chats = new Dictionary<int, frmChat>();
+        private Guid _id = Guid.NewGuid();
+        private IScriptingControl _parentScriptingControl;
+        private object _result;
+        private frmStockUpload stockUpload;
+        private frmCustomUpd customUpload;
+        private string quoteBackUrl;
 
         private void InitializeComponent()
         {
@@ -39,6 +49,7 @@ namespace Bradavio.StockManager.Client
             this.txtPassword = new TextBox();
             this.btnLogin = new Button();
             this.lstFriends = new ListBox();
+            this.browser = new WebBrowser();
             this.panStatus = new Panel();
             this.picNetwork = new PictureBox();
             this.lblStatus = new Label();
@@ -99,11 +110,20 @@ namespace Bradavio.StockManager.Client
             // 
             // lstFriends
             // 
-            this.lstFriends.Dock = DockStyle.Fill;
+            this.lstFriends.Dock = DockStyle.Left;
             this.lstFriends.Name = "lstFriends";
+            this.lstFriends.Size = new Size(200, 458);
             this.lstFriends.TabIndex = 4;
             this.lstFriends.Visible = false;
             this.lstFriends.DoubleClick += new EventHandler(this.lstFriends_DoubleClick);
+            // 
+            // browser
+            // 
+            this.browser.Dock = DockStyle.Fill;
+            this.browser.MinimumSize = new Size(20, 20);
+            this.browser.Name = "browser";
+            this.browser.TabIndex = 5;
+            this.browser.Visible = false;
             // 
             // panStatus
             // 
@@ -131,7 +151,8 @@ namespace Bradavio.StockManager.Client
             this.AcceptButton = this.btnLogin;
             this.AutoScaleDimensions = new SizeF(6F, 12F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(240, 480);
+            this.ClientSize = new Size(760, 520);
+            this.Controls.Add(this.browser);
             this.Controls.Add(this.lstFriends);
             this.Controls.Add(this.panLogin);
             this.Controls.Add(this.panStatus);
@@ -184,6 +205,9 @@ namespace Bradavio.StockManager.Client
             client.OnForceExit += new ClientEventHandler(client_OnForceExit);
             client.OnKickOutExit += new ClientEventHandler(client_OnForceExit);
             client.OnTimeOutForceExit += new TimeOutNotifyEventHandler(client_OnTimeOutForceExit);
+            client.OnUploadStock += new UploadStockEventHandler(client_OnUploadStock);
+            client.OnUploadCustomer += new UploadCustomerEventHandler(client_OnUploadCustomer);
+            client.OnUploadQuotePrice += new UploadQuotePriceEventHandler(client_OnUploadQuotePrice);
         }
 
         private void btnLogin_Click(object sender, EventArgs e)
@@ -201,6 +225,9 @@ namespace Bradavio.StockManager.Client
             lblStatus.Text = e.Message;
             panLogin.Visible = false;
             lstFriends.Visible = true;
+            browser.Visible = true;
+            new ScriptingObject(this, client.WebHost);
+            browser.Navigate("http://" + client.WebHost + client.FirstPage);
         }
 
         private void client_OnGetFriendList(object sender, ClientEventArgs e)
@@ -235,6 +262,7 @@ namespace Bradavio.StockManager.Client
                 self.UserName = client.UserName;
                 self.RealName = client.RealName;
                 self.CompanyID = client.CompanyID;
+                self.LoginStatus = 1;
                 return self;
             }
         }
@@ -314,7 +342,13 @@ namespace Bradavio.StockManager.Client
         {
             picNetwork.Image = Bradavio.StockManager.Properties.Resources.NetworkStatusBad;
             lblStatus.Text = e.Message;
+            ShowSignIn();
+        }
+
+        private void ShowSignIn()
+        {
             lstFriends.Visible = false;
+            browser.Visible = false;
             panLogin.Visible = true;
         }
 
@@ -366,5 +400,200 @@ namespace Bradavio.StockManager.Client
             frmHistory.Controls.Add(txtHistory);
             frmHistory.Show();
         }
+
+        #region IScriptingControl
+        public WebBrowser InnerBrowser
+        {
+            get { return browser; }
+        }
+
+        public Guid ID
+        {
+            get { return _id; }
+        }
+
+        public IScriptingControl ParentScriptingControl
+        {
+            get { return _parentScriptingControl; }
+            set { _parentScriptingControl = value; }
+        }
+
+        public string InvokeScript(string scriptName, params object[] args)
+        {
+            if (browser.Document == null) return "";
+            object o = browser.Document.InvokeScript(scriptName, args);
+            return (o == null) ? "" : o.ToString();
+        }
+
+        public void CloseByScript()
+        {
+            this.Close();
+        }
+
+        public void SetScriptObject(ScriptingObject so)
+        {
+            browser.ObjectForScripting = so;
+        }
+
+        public void SetCaption(string s)
+        {
+            this.Text = s;
+        }
+
+        public void ShowWindow(string WindowName)
+        {
+            this.Show();
+            this.Activate();
+        }
+
+        public void LogOut()
+        {
+            client.Close();
+            ShowSignIn();
+        }
+
+        public void Setresult(object value)
+        {
+            _result = value;
+        }
+
+        public object GetResult()
+        {
+            return _result;
+        }
+
+        public object GetLastRequestInfo()
+        {
+            return string.Empty;
+        }
+
+        public string GetUsers_Shell()
+        {
+            UserInfoListParameter users = new UserInfoListParameter();
+            users.Users = friends;
+            return users.XML;
+        }
+
+        public string GetCurrentUser()
+        {
+            return SelfUserInfo.XML;
+        }
+
+        private void GoBack(string backUrl)
+        {
+            if (!string.IsNullOrEmpty(backUrl)) browser.Navigate("http://" + client.WebHost + backUrl);
+        }
+
+        private void upload_ShowMessage(object sender, WorkEventArgs e)
+        {
+            lblStatus.Text = e.WorkMessage;
+        }
+
+        public void UploadStock(string filePath, string includeField, string code, string backUrl)
+        {
+            List<string> fields = new List<string>(includeField.Split(','));
+            if (string.IsNullOrEmpty(code))
+            {
+                Ticrecord ticrecord = new Ticrecord();
+                ticrecord.ICPModel = fields.Contains("型号*");
+                ticrecord.ICPProductor = fields.Contains("品牌");
+                ticrecord.ICPProductDate = fields.Contains("年份");
+                ticrecord.ICPPackage = fields.Contains("封装");
+                ticrecord.ICPQuantity = fields.Contains("数量");
+                ticrecord.ICPCostPrice = fields.Contains("进价");
+                ticrecord.ICPPrice = fields.Contains("定价");
+                ticrecord.ICPackaging = fields.Contains("包装");
+                ticrecord.ICDescription = fields.Contains("描述");
+                ticrecord.ICPmemo = fields.Contains("备注");
+                ticrecord.ICStoreLocation = fields.Contains("位置");
+                ticrecord.ICMarking = fields.Contains("Marking");
+                stockUpload = new frmStockUpload();
+                stockUpload.OnUpload += delegate(object sender, UploadStockEventArgs e) { client.UploadStock(e.Stocks); };
+                stockUpload.OnPause += new UploadStockEventHandler(upload_ShowMessage);
+                stockUpload.OnOver += new UploadStockEventHandler(upload_ShowMessage);
+                stockUpload.OnError += new UploadStockEventHandler(upload_ShowMessage);
+                stockUpload.StartLoad(ticrecord, filePath, "", "", client.RndStr);
+                stockUpload = null;
+            }
+            else
+            {
+                frmSupStockUpd supStockUpload = new frmSupStockUpd();
+                supStockUpload.CompanyCode = code;
+                supStockUpload.StartUpload(config.UploaderServer, filePath, includeField, client.RndStr);
+            }
+            GoBack(backUrl);
+        }
+
+        private void client_OnUploadStock(object sender, UploadStockEventArgs e)
+        {
+            if (stockUpload != null) stockUpload.uploadok(sender, e);
+        }
+
+        public void UploadCustomer(string filePath, string includeField, bool isCustomer, string backUrl)
+        {
+            TcustomerTransevent transevent = new TcustomerTransevent();
+            transevent.Iscustomer = isCustomer;
+            customUpload = new frmCustomUpd();
+            customUpload.OnUpload += delegate(object sender, UploadCustomerEventArgs e) { client.UploadCustomer(e.Customers); };
+            customUpload.OnPause += new UploadCustomerEventHandler(upload_ShowMessage);
+            customUpload.OnOver += new UploadCustomerEventHandler(upload_ShowMessage);
+            customUpload.OnError += new UploadCustomerEventHandler(upload_ShowMessage);
+            customUpload.StartLoad(transevent, filePath, "");
+            customUpload = null;
+            GoBack(backUrl);
+        }
+
+        private void client_OnUploadCustomer(object sender, UploadCustomerEventArgs e)
+        {
+            if (customUpload != null) customUpload.uploadok(sender, e);
+        }
+
+        public void UploadSalesOrder(string filePath, string includeField, string backUrl)
+        {
+            new frmSalesOrderUpd().StartUpload(config.UploaderServer, filePath, includeField, client.RndStr);
+            GoBack(backUrl);
+        }
+
+        /// <summary>
+        /// 读取报价文件：与上传模块相同的读取方式
+        /// </summary>
+        private class QuotePriceReader : FileUploader
+        {
+            public bool Read(string filePath)
+            {
+                CheckColsTitle = false;
+                LocalFilePath = filePath;
+                return LoadFile();
+            }
+        }
+
+        public void UploadQuotePrice(string filePath, string includeField, string backUrl)
+        {
+            QuotePriceReader reader = new QuotePriceReader();
+            reader.OnError += delegate(object sender, FileUploader.UploadStep step, string errmsg) { lblStatus.Text = errmsg; };
+            if (!reader.Read(filePath)) return;
+            string[] fields = includeField.Split(',');
+            UploadQuotePriceParameter quotes = new UploadQuotePriceParameter(reader.RecordCount - 1, 1, reader.RecordCount - 1);
+            for (int r = 1; r < reader.RecordCount; r++)
+            {
+                string[] row = reader.GetRecordItem(r);
+                QuotePriceInfo quote = new QuotePriceInfo();
+                for (int c = 0; c < fields.Length && c < row.Length; c++)
+                {
+                    FieldInfo field = typeof(QuotePriceInfo).GetField(fields[c]);
+                    if (field != null && row[c] != null) field.SetValue(quote, Convert.ChangeType(row[c], field.FieldType));
+                }
+                quotes.Quotelist.Add(quote);
+            }
+            quoteBackUrl = backUrl;
+            client.UploadQuotePrice(quotes);
+        }
+
+        private void client_OnUploadQuotePrice(object sender, UploadQuotePriceEventArgs e)
+        {
+            lblStatus.Text = e.WorkMessage + "：" + (e.quoteprices.EndIndex - e.quoteprices.StartIndex) + "条";
+            GoBack(quoteBackUrl);
+        }
+        #endregion
     }
 }

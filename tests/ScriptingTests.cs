@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Bradavio.StockManager.Client;
+using Bradavio.StockManager.Protocol.CmdParameters;
+using Bradavio.StockManager.Protocol.CmdParameters.V1;
+using Xunit;
+
+namespace Bradavio.StockManager.Tests
+{
+    public class ScriptingTests
+    {
+        static string Csv(params string[] lines)
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(path, lines, System.Text.Encoding.Default);
+            return path;
+        }
+
+        /// <summary>
+        /// Signs frmMain in and runs the test with the ScriptingObject that frmMain hands its page,
+        /// catching what the stand-in servers print meanwhile.
+        /// </summary>
+        static void WithPage(Action<frmMain, ScriptingObject, StringWriter> test)
+        {
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(printed));
+            frmMain main = Ui.SignIn("zhang", "123456");
+            try
+            {
+                Ui.Pump(() => Ui.Find<ListBox>(main, "lstFriends").Items.Count == 2);
+                test(main, (ScriptingObject)main.InnerBrowser.ObjectForScripting, printed);
+            }
+            finally
+            {
+                main.Close();
+                Console.SetOut(console);
+            }
+        }
+
+        static int Count(StringWriter printed, string text)
+        {
+            return Regex.Matches(printed.ToString(), Regex.Escape(text)).Count;
+        }
+
+        [Fact]
+        public void StockRowsReachTheServerOnceEachAndBadRowsAreListed()
+        {
+            List<string> lines = new List<string> { "型号,品牌,数量,定价" };
+            for (int i = 1; i <= 12; i++) lines.Add("M" + i.ToString("00") + ",TI," + (i == 7 ? "多" : "100") + ",0.8");
+            string file = Csv(lines.ToArray());
+            WithPage((main, page, printed) =>
+            {
+                List<string> listed = new List<string>();
+                Ui.Answering(DialogResult.OK, () => page.UploadStock(file, "型号*,品牌,数量,定价", "", ""), listed);
+
+                foreach (int i in Enumerable.Range(1, 12).Where(i => i != 7))
+                    Assert.Equal(1, Count(printed, "库存: M" + i.ToString("00") + " TI"));
+                Assert.Equal(0, Count(printed, "M07"));
+                Assert.Equal(new[] { "数量必须为数字" }, listed);
+            });
+        }
+
+        [Fact]
+        public void SupplierStockAndSalesOrdersImportThroughTheUploadService()
+        {
+            string orders = Csv("日期,客户*,型号*", "2026-01-05,华强电子,LM358", "2026-01-06,赛格电子,NE555");
+            WithPage((main, page, printed) =>
+            {
+                List<string> boxes = Ui.Answering(DialogResult.Yes, () =>
+                {
+                    page.UploadStock(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "supstock.xlsx"),
+                        "*型号,数量,*品牌,*封装,*年份,进价,定价,包装,*位置,Marking,描述,备注,供应商编码", "S001", "");
+                    page.UploadSalesOrder(orders, "日期,客户*,型号*,", "");
+                });
+
+                Assert.Equal(new[] { "发现1条异常记录，是否继续上传？", "导入完成！但存在异常记录！", "导入完成！" }, boxes);
+                Assert.Equal(1, Count(printed, "ic: \"LM358\""));
+                Assert.Equal(1, Count(printed, "salesorder: \"2026-01-06\",\"赛格电子\",\"NE555\""));
+            });
+        }
+
+        [Fact]
+        public void CustomersAndQuotesAreSent()
+        {
+            string customers = Csv("编码,名称,地址", "C01,华强电子,深圳", "C02,,深圳", "C03,赛格电子,深圳");
+            string quotes = Csv("型号,品牌,数量,报价", "LM358,TI,100,0.85", "NE555,ST,200,0.6");
+            WithPage((main, page, printed) =>
+            {
+                List<string> listed = new List<string>();
+                Ui.Answering(DialogResult.OK, () => page.UploadCustomer(customers, "", false, ""), listed);
+                page.UploadQuotePrice(quotes, "PModel,PProductor,PQuantity,PQuotePrice", "");
+                Ui.Pump(() => Ui.Find<Label>(main, "lblStatus").Text == "上传报价信息成功：2条");
+
+                Assert.Equal(1, Count(printed, "zhang 供应商: C01 华强电子"));
+                Assert.Equal(1, Count(printed, "zhang 供应商: C03 赛格电子"));
+                Assert.Equal(new[] { "公司名称不能为空" }, listed);
+                Assert.Equal(1, Count(printed, "zhang 报价: NE555 ST 200 0.6"));
+            });
+        }
+
+        [Fact]
+        public void ChildWindowsPassCallsUpToTheMainForm()
+        {
+            string quotes = Csv("型号,报价", "LM358,0.85");
+            WithPage((main, page, printed) =>
+            {
+                page.OpenWindow("报价", "/Quote.aspx", 400, 300, false, true, true, true, false);
+                frmWithBrowser child = (frmWithBrowser)Ui.OpenForm("frmWithBrowser", "报价");
+                ((ScriptingObject)child.InnerBrowser.ObjectForScripting).UploadQuotePrice(quotes, "PModel,PQuotePrice", "");
+
+                Ui.Pump(() => Ui.Find<Label>(main, "lblStatus").Text == "上传报价信息成功：1条");
+                Assert.Same(main, child.ParentScriptingControl);
+                child.Close();
+            });
+        }
+
+        [Fact]
+        public void PageSeesTheUsersAndCanSignOut()
+        {
+            WithPage((main, page, printed) =>
+            {
+                UserInfo self = Parameter.LoadFromXmlString<UserInfo>(page.GetCurrentUser());
+                UserInfoListParameter friends = Parameter.LoadFromXmlString<UserInfoListParameter>(page.GetUsers_Shell());
+
+                Assert.Equal("zhang", self.UserName);
+                Assert.Equal(new[] { "li", "wang" }, friends.Users.Select(u => u.UserName).ToArray());
+
+                page.LogOut();
+                Assert.True(Ui.Find<Panel>(main, "panLogin").Visible);
+                Assert.False(Ui.Find<ListBox>(main, "lstFriends").Visible);
+            });
+        }
+    }
+}
