@@ -13,13 +13,6 @@ namespace Bradavio.StockManager.Tests
 {
     public class ScriptingTests
     {
-        static string Csv(params string[] lines)
-        {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
-            File.WriteAllLines(path, lines, System.Text.Encoding.Default);
-            return path;
-        }
-
         /// <summary>
         /// Signs frmMain in and runs the test with the ScriptingObject that frmMain hands its page,
         /// catching what the stand-in servers print meanwhile.
@@ -52,7 +45,7 @@ namespace Bradavio.StockManager.Tests
         {
             List<string> lines = new List<string> { "型号,品牌,数量,定价" };
             for (int i = 1; i <= 12; i++) lines.Add("M" + i.ToString("00") + ",TI," + (i == 7 ? "多" : "100") + ",0.8");
-            string file = Csv(lines.ToArray());
+            string file = Ui.Csv(lines.ToArray());
             WithPage((main, page, printed) =>
             {
                 List<string> listed = new List<string>();
@@ -68,7 +61,7 @@ namespace Bradavio.StockManager.Tests
         [Fact]
         public void SupplierStockAndSalesOrdersImportThroughTheUploadService()
         {
-            string orders = Csv("日期,客户*,型号*", "2026-01-05,华强电子,LM358", "2026-01-06,赛格电子,NE555");
+            string orders = Ui.Csv("日期,客户*,型号*", "2026-01-05,华强电子,LM358", "2026-01-06,赛格电子,NE555");
             WithPage((main, page, printed) =>
             {
                 List<string> boxes = Ui.Answering(DialogResult.Yes, () =>
@@ -87,8 +80,8 @@ namespace Bradavio.StockManager.Tests
         [Fact]
         public void CustomersAndQuotesAreSent()
         {
-            string customers = Csv("编码,名称,地址", "C01,华强电子,深圳", "C02,,深圳", "C03,赛格电子,深圳");
-            string quotes = Csv("型号,品牌,数量,报价", "LM358,TI,100,0.85", "NE555,ST,200,0.6");
+            string customers = Ui.Csv("编码,名称,地址", "C01,华强电子,深圳", "C02,,深圳", "C03,赛格电子,深圳");
+            string quotes = Ui.Csv("型号,品牌,数量,报价", "LM358,TI,100,0.85", "NE555,ST,200,0.6");
             WithPage((main, page, printed) =>
             {
                 List<string> listed = new List<string>();
@@ -106,7 +99,7 @@ namespace Bradavio.StockManager.Tests
         [Fact]
         public void ChildWindowsPassCallsUpToTheMainForm()
         {
-            string quotes = Csv("型号,报价", "LM358,0.85");
+            string quotes = Ui.Csv("型号,报价", "LM358,0.85");
             WithPage((main, page, printed) =>
             {
                 page.OpenWindow("报价", "/Quote.aspx", 400, 300, false, true, true, true, false);

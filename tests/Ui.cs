@@ -26,6 +26,16 @@ namespace Bradavio.StockManager.Tests
             }
         }
 
+        /// <summary>
+        /// A new CSV file of these lines, in the machine's default encoding as the dialogs read it.
+        /// </summary>
+        public static string Csv(params string[] lines)
+        {
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            System.IO.File.WriteAllLines(path, lines, System.Text.Encoding.Default);
+            return path;
+        }
+
         public static T Find<T>(Control parent, string name) where T : Control
         {
             foreach (Control child in parent.Controls)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using JalmeDor;
 using Xunit;
@@ -12,13 +11,6 @@ namespace Bradavio.StockManager.Tests
     public class UploadTests
     {
         const string SupplierColumns = "*型号,数量,*品牌,*封装,*年份,进价,定价,包装,*位置,Marking,描述,备注,供应商编码";
-
-        static string Csv(params string[] lines)
-        {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
-            File.WriteAllLines(path, lines, Encoding.Default);
-            return path;
-        }
 
         static string Data(string name)
         {
@@ -44,7 +36,7 @@ namespace Bradavio.StockManager.Tests
         [Fact]
         public void SalesOrderGoodRowsAreImportedAndBadRowsListed()
         {
-            string file = Csv("日期,客户*,型号*,品牌,年份,封装,编码,进价,单价,数量,金额,销售员,备注",
+            string file = Ui.Csv("日期,客户*,型号*,品牌,年份,封装,编码,进价,单价,数量,金额,销售员,备注",
                 "2026-01-05,华强电子,LM358,TI,2020,SOP8,C1,0.5,0.8,100,80,张三,",
                 "2026-01-06,,NE555,ST,2021,DIP8,C2,0.3,0.6,200,120,张三,",
                 "2026-01-07,赛格电子,7805,ON,2019,TO220,C3,0.2,0.4,50,20,李四,加急");
@@ -74,7 +66,7 @@ namespace Bradavio.StockManager.Tests
         [Fact]
         public void WrongHeaderStopsWithTheColumnNames()
         {
-            string file = Csv("型号,数量", "LM358,100");
+            string file = Ui.Csv("型号,数量", "LM358,100");
             frmSupStockUpd dialog = new frmSupStockUpd();
 
             List<string> boxes = Upload(dialog, file, SupplierColumns, DialogResult.Yes);
@@ -85,7 +77,7 @@ namespace Bradavio.StockManager.Tests
         [Fact]
         public void DecliningToSendBadRowsCancels()
         {
-            string file = Csv("日期,客户*,型号*", "2026-01-05,华强电子,LM358", "2026-01-06,,NE555");
+            string file = Ui.Csv("日期,客户*,型号*", "2026-01-05,华强电子,LM358", "2026-01-06,,NE555");
             frmSalesOrderUpd dialog = new frmSalesOrderUpd();
 
             List<string> boxes = Upload(dialog, file, "日期,客户*,型号*,", DialogResult.No);
@@ -98,7 +90,7 @@ namespace Bradavio.StockManager.Tests
         public void StockFileImportsThroughTheUploadService()
         {
             StandIn.Start();
-            string file = Csv("型号*,品牌,年份,封装,数量,进价,定价,包装,描述,备注,位置,Marking,公司编码",
+            string file = Ui.Csv("型号*,品牌,年份,封装,数量,进价,定价,包装,描述,备注,位置,Marking,公司编码",
                 "LM358,TI,2020,SOP8,100,0.5,0.8,盘装,运放,,A1,M1,C01",
                 "NE555,ST,2021,DIP8,x,0.3,0.6,管装,定时器,,A2,M2,C01");
             ICFileUploader uploader = new ICFileUploader();
