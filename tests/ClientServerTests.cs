@@ -52,7 +52,7 @@ namespace Bradavio.StockManager.Tests
             wang.OnGetOffLineMsg += (s, e) =>
             {
                 foreach (MessageParameterWithUserInfo m in ((OffLineMsgParameter)e.Command.CmdResult).MsgList)
-                    events.Add("wang got " + m.Message + " from " + m.SenderRealName);
+                    if (m.Message == "留言") events.Add("wang got " + m.Message + " from " + m.SenderRealName);
             };
             wang.OnGetFriendList += (s, e) => wang.GetOffLineMessage();
 
@@ -76,6 +76,26 @@ namespace Bradavio.StockManager.Tests
             Assert.Contains("wang got 留言 from 张三", two);
             zhang.Close();
             wang.Close();
+        }
+
+        [Fact]
+        public void SameUserElsewhereForcesTheFirstOut()
+        {
+            StockManagerClient first = StandIn.NewClient(), second = StandIn.NewClient();
+            var events = new BlockingCollection<string>();
+            first.OnLogin += (s, e) => events.Add("first in");
+            first.OnForceExit += (s, e) => events.Add(e.Message);
+            first.OnClosePassivity += (s, e) => events.Add("closed");
+            first.Login("zhao", "123456");
+            Assert.Equal("first in", StandIn.Wait(events));
+
+            second.Login("zhao", "123456");
+
+            Assert.Equal("已经相同的用户名在其他电脑登陆，客户端将退出", StandIn.Wait(events));
+            string late;
+            Assert.False(events.TryTake(out late, 500), "the server's close is reported too: " + late);
+            first.Close();
+            second.Close();
         }
 
         [Fact]

@@ -76,7 +76,7 @@ namespace Bradavio.StockManager.Tests
         }
 
         [Fact]
-        public void OffLineMessagesOpenChatsAfterSignIn()
+        public void OffLineMessagesOpenChatsAndSendingToOffLineIsNoted()
         {
             StockManagerClient wang = SignedIn("wang", new BlockingCollection<string>());
             var saved = new BlockingCollection<string>();
@@ -90,6 +90,10 @@ namespace Bradavio.StockManager.Tests
             {
                 Form chat = null;
                 Ui.Pump(() => (chat = Ui.OpenForm("frmChat", "王五")) != null && Ui.Find<RichTextBox>(chat, "rtxtChat").Text.Contains("请回电"));
+
+                Ui.Find<RichTextBox>(chat, "rtxtSend").Text = "好的";
+                Ui.Call(chat, "btnSend_Click", null, EventArgs.Empty);
+                Ui.Pump(() => Ui.Find<RichTextBox>(chat, "rtxtChat").Text.Contains("好友不在线，已经储存消息未离线留言！"));
             }
             finally { main.Close(); }
         }

@@ -149,6 +149,18 @@ namespace Bradavio.StockManager.StandIn
             p.LoginStatus = loginStatus;
         }
 
+        /// <summary>
+        /// Drops a connection once the notice just pushed to it has had time to be handled.
+        /// </summary>
+        static void CloseSoon(Session s)
+        {
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                Thread.Sleep(1000);
+                s.Tcp.Close();
+            });
+        }
+
         static int Now
         {
             get { return (int)DateTime.Now.TimeOfDay.TotalSeconds; }
@@ -192,7 +204,7 @@ namespace Bradavio.StockManager.StandIn
                     {
                         old.Logined = false;
                         Send(old, 209020, 0, null);
-                        old.Tcp.Close();
+                        CloseSoon(old);
                     }
                     s.Logined = true;
                     LoginSuccParameter succ = new LoginSuccParameter { UseBeginTime = me.UseBeginTime, UseEndTime = me.UseEndTime };
@@ -252,7 +264,7 @@ namespace Bradavio.StockManager.StandIn
                     if (!InWindow(me))
                     {
                         Send(s, 209100, 0, null);
-                        s.Tcp.Close();
+                        CloseSoon(s);
                     }
                     break;
                 case 106000:
