@@ -59,6 +59,38 @@ namespace Bradavio.StockManager.Tests
         }
 
         [Fact]
+        public void CleanStockUploadEndsWithItsBoxAndFreesTheMainForm()
+        {
+            List<string> lines = new List<string> { "型号,品牌,年份,数量,定价" };
+            for (int i = 1; i <= 12; i++) lines.Add("M" + i.ToString("00") + ",TI,2025,100,0.8");
+            string file = Ui.Csv(lines.ToArray());
+            WithPage((main, page, printed) =>
+            {
+                List<string> boxes = Ui.Answering(DialogResult.OK, () => page.UploadStock(file, "型号*,品牌,年份,数量,定价", "", ""));
+
+                foreach (int i in Enumerable.Range(1, 12))
+                    Assert.Equal(1, Count(printed, "库存: M" + i.ToString("00") + " TI 2025"));
+                Assert.Equal(new[] { "导入完成！" }, boxes);
+                Assert.True(main.Enabled);
+            });
+        }
+
+        [Fact]
+        public void CleanCustomerUploadEndsWithItsBoxAndFreesTheMainForm()
+        {
+            string customers = Ui.Csv("编码,名称,地址", "C01,华强电子,深圳", "C02,赛格电子,深圳");
+            WithPage((main, page, printed) =>
+            {
+                List<string> boxes = Ui.Answering(DialogResult.OK, () => page.UploadCustomer(customers, "", true, ""));
+
+                Assert.Equal(1, Count(printed, "zhang 客户: C01 华强电子"));
+                Assert.Equal(1, Count(printed, "zhang 客户: C02 赛格电子"));
+                Assert.Equal(new[] { "导入完成！" }, boxes);
+                Assert.True(main.Enabled);
+            });
+        }
+
+        [Fact]
         public void SupplierStockAndSalesOrdersImportThroughTheUploadService()
         {
             string orders = Ui.Csv("日期,客户*,型号*", "2026-01-05,华强电子,LM358", "2026-01-06,赛格电子,NE555");

@@ -143,7 +143,7 @@ namespace JalmeDor
 
         /// <summary>
         /// Stores the arguments and opens the form modally. The actual work starts from the Shown
-        /// handler, so the dialog is on screen before the file is read.
+        /// handler, so the dialog is on screen before the file is read. Once it closes it is disposed.
         /// </summary>
         public void StartLoad(TcustomerTransevent e, string fname, string savename)
         {
@@ -151,6 +151,7 @@ namespace JalmeDor
             filename = fname;
             savefilename = savename;
             ShowDialog();
+            Dispose();
         }
 
         private delegate void StartUploadDlg(string fname,string savename);
@@ -701,7 +702,6 @@ namespace JalmeDor
             OnUpload = null;
             OnOver = null;
             OnError = null;
-            Dispose();
         }
 
         private void uploadForm_FormClosing(object sender, FormClosingEventArgs e)

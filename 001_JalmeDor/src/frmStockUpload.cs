@@ -331,7 +331,7 @@ namespace JalmeDor
         private delegate void asynccheck();
         /// <summary>
         /// Only stores the parameters and shows the dialog modally. The work itself starts in the
-        /// Shown handler, and this call returns only after the dialog closes.
+        /// Shown handler, and this call returns only after the dialog closes, which it then disposes.
         /// </summary>
         public void StartLoad(Ticrecord e, string fname, string savename, string code, string rndstr)
         {
@@ -343,6 +343,7 @@ namespace JalmeDor
             // A blank company code selects stock type 1. Any other value selects 2.
             ftu.StockType = code.Trim() == "" ? 1 : 2;
             this.ShowDialog();
+            this.Dispose();
         }
             
         //开始上传数据
@@ -1033,7 +1034,6 @@ namespace JalmeDor
             OnUpload = null;
             OnOver = null;
             OnError = null;           
-            base.Dispose();
         }
 
         private void uploadForm_FormClosing(object sender, FormClosingEventArgs e)

@@ -72,6 +72,7 @@ namespace Bradavio.StockManager.Client
             // 
             // lblUserName
             // 
+            this.lblUserName.AutoSize = true;
             this.lblUserName.Location = new Point(12, 15);
             this.lblUserName.Name = "lblUserName";
             this.lblUserName.Size = new Size(50, 12);
@@ -86,6 +87,7 @@ namespace Bradavio.StockManager.Client
             // 
             // lblPassword
             // 
+            this.lblPassword.AutoSize = true;
             this.lblPassword.Location = new Point(12, 42);
             this.lblPassword.Name = "lblPassword";
             this.lblPassword.Size = new Size(50, 12);
