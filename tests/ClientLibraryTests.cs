@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.IO;
 using Bradavio.StockManager.Client;
 using Bradavio.StockManager.Client.Data;
@@ -20,11 +21,15 @@ namespace Bradavio.StockManager.Tests
             config.HeartBeatTime = 30;
             string path = Path.GetTempFileName();
 
+            string fresh = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+
             StockManagerConfig.Save2File(config, path);
+            StockManagerConfig.Save2File(config, fresh);
             StockManagerConfig loaded = StockManagerConfig.LoadFromFile(path);
             StockManagerConfig fromString = StockManagerConfig.LoadFromXmlString(StockManagerConfig.SaveToXmlString(config));
 
             Assert.Equal(8700, loaded.Port);
+            Assert.Equal(8700, StockManagerConfig.LoadFromFile(fresh).Port);
             Assert.Equal("http://127.0.0.1:8701", loaded.UploaderServer);
             Assert.Equal("127.0.0.1", fromString.Host);
             Assert.Equal(30, fromString.HeartBeatTime);
@@ -46,6 +51,18 @@ namespace Bradavio.StockManager.Tests
             StockManagerClientDB.InitDB();
             int me = new Random().Next(100000, 900000);
             UserInfo self = User(me, "self"), ann = User(me + 1, "ann"), bob = User(me + 2, "bob");
+            // The oldest line with ann is a stored row whose XML can't be read.
+            using (SQLiteConnection db = new SQLiteConnection("Data Source=" + AppDomain.CurrentDomain.BaseDirectory + "IM.data"))
+            {
+                db.Open();
+                SQLiteCommand insert = db.CreateCommand();
+                insert.CommandText = "insert into Msg (UserID,CompanyID,SenderUserID,SenderUserName,ReceiverUserID,ReceiverUserName,Message,TransTime)"
+                    + " values (@UserID,5,@UserID,'self',@AnnID,'ann','<CmdParameter>',@TransTime)";
+                insert.Parameters.AddWithValue("@UserID", me);
+                insert.Parameters.AddWithValue("@AnnID", ann.UserID);
+                insert.Parameters.AddWithValue("@TransTime", DateTime.Now);
+                insert.ExecuteNonQuery();
+            }
             for (int i = 0; i < 5; i++)
             {
                 MessageParameter m = new MessageParameter();
@@ -60,9 +77,11 @@ namespace Bradavio.StockManager.Tests
             MessageList page = StockManagerClientDB.GetMsg(new MessageList { CompanyID = 5, UserID = me, ChatToUserID = ann.UserID, PageSize = 2, PageIndex = 2 });
 
             Assert.Equal(new[] { ann.UserID, bob.UserID }, new[] { partners[0].UserID, partners[1].UserID });
-            Assert.Equal(5, page.MessageCount);
+            Assert.Equal(6, page.MessageCount);
             Assert.Equal(3, page.PageCount);
             Assert.Equal(new[] { "line2", "line1" }, page.Messages.ConvertAll(x => x.Message).ToArray());
+            page.PageIndex = 3;
+            Assert.Equal(new[] { "line0" }, StockManagerClientDB.GetMsg(page).Messages.ConvertAll(x => x.Message).ToArray());
         }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Linq;
 using Bradavio.StockManager.Client;
 using Bradavio.StockManager.Client.Commands;
 using Bradavio.StockManager.Protocol.CmdParameters.V1;
@@ -65,6 +66,9 @@ namespace Bradavio.StockManager.Tests
 
             zhang.SendMessage(new MessageParameter { FromUserID = 1001, ToUserID = 1002, Message = "在吗" });
             Assert.Equal("li got 在吗 from 1001", StandIn.Wait(events));
+            string longText = string.Concat(Enumerable.Repeat("货到了吗？", 400));
+            zhang.SendMessage(new MessageParameter { FromUserID = 1001, ToUserID = 1002, Message = longText });
+            Assert.Equal("li got " + longText + " from 1001", StandIn.Wait(events));
             zhang.SendMessage(new MessageParameter { FromUserID = 1001, ToUserID = 1003, Message = "留言" });
             Assert.Equal("saved 1003", StandIn.Wait(events));
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -56,9 +57,14 @@ namespace Bradavio.StockManager.Tests
                 Form chat = null;
                 Ui.Pump(() => (chat = Ui.OpenForm("frmChat", "李四")) != null && Ui.Find<RichTextBox>(chat, "rtxtChat").Text.Contains("货到了吗"));
 
-                Ui.Find<RichTextBox>(chat, "rtxtSend").Text = "明天到";
-                Ui.Call(chat, "btnSend_Click", null, EventArgs.Empty);
+                RichTextBox send = Ui.Find<RichTextBox>(chat, "rtxtSend");
+                send.Focus();
+                send.Text = "明天到";
+                // Sent with Ctrl+Enter pressed in the input box, which is left empty.
+                Process keys = Process.Start("xdotool", "key --window " + send.Handle + " ctrl+Return");
+                Ui.Pump(() => keys.HasExited && received.Count > 0);
                 Assert.Equal("明天到", StandIn.Wait(received));
+                Assert.Equal("", send.Text);
 
                 MessageList stored = StockManagerClientDB.GetMsg(new MessageList { CompanyID = 1, UserID = 1001, ChatToUserID = 1002 });
                 Assert.Equal(new[] { "明天到", "货到了吗" }, stored.Messages.Take(2).Select(m => m.Message).ToArray());

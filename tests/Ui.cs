@@ -58,8 +58,8 @@ namespace Bradavio.StockManager.Tests
 
         /// <summary>
         /// Runs what opens modal dialogs on this thread, answering each message box and keeping
-        /// its text; an upload dialog whose button reads 关闭 (and no box open) has the reasons
-        /// in its error grid kept in listed, then is closed.
+        /// its text; an upload dialog whose button reads 关闭 (and no box open) has the rows of
+        /// its error grid kept in listed, each as the filled cells' header=value, then is closed.
         /// </summary>
         public static List<string> Answering(DialogResult answer, Action run, List<string> listed = null)
         {
@@ -82,7 +82,8 @@ namespace Bradavio.StockManager.Tests
                     if (close == null || close.Text != "关闭") continue;
                     if (listed != null)
                         listed.AddRange(Find<DataGridView>(dialog, "dataGridView1").Rows.Cast<DataGridViewRow>()
-                            .Where(r => !r.IsNewRow).Select(r => (string)r.Cells[0].Value));
+                            .Where(r => !r.IsNewRow).Select(r => string.Join(",", r.Cells.Cast<DataGridViewCell>()
+                                .Where(c => !string.IsNullOrEmpty(c.Value as string)).Select(c => c.OwningColumn.HeaderText + "=" + c.Value))));
                     dialog.Close();
                 }
             };

@@ -18,13 +18,14 @@ namespace Bradavio.StockManager.Tests
         }
 
         /// <summary>
-        /// Runs the dialog's upload as the program does, answering its message boxes.
+        /// Runs the dialog's upload as the program does, answering its message boxes and keeping
+        /// the error grid's rows in listed if the dialog stays open with them.
         /// </summary>
-        static List<string> Upload(frmUploadBase dialog, string file, string includeField, DialogResult answer)
+        static List<string> Upload(frmUploadBase dialog, string file, string includeField, DialogResult answer, List<string> listed = null)
         {
             StandIn.Start();
             return Ui.Answering(answer,
-                () => dialog.StartUpload(StandIn.UploaderServer, file, includeField, "rnd" + Guid.NewGuid().ToString("N")));
+                () => dialog.StartUpload(StandIn.UploaderServer, file, includeField, "rnd" + Guid.NewGuid().ToString("N")), listed);
         }
 
         static string[] ErrorReasons(Form dialog)
@@ -41,11 +42,13 @@ namespace Bradavio.StockManager.Tests
                 "2026-01-06,,NE555,ST,2021,DIP8,C2,0.3,0.6,200,120,张三,",
                 "2026-01-07,赛格电子,7805,ON,2019,TO220,C3,0.2,0.4,50,20,李四,加急");
             frmSalesOrderUpd dialog = new frmSalesOrderUpd();
+            List<string> listed = new List<string>();
 
-            List<string> boxes = Upload(dialog, file, "日期,客户*,型号*,品牌,年份,封装,编码,进价,单价,数量,金额,销售员,备注,", DialogResult.Yes);
+            List<string> boxes = Upload(dialog, file, "日期,客户*,型号*,品牌,年份,封装,编码,进价,单价,数量,金额,销售员,备注,", DialogResult.Yes, listed);
 
             Assert.Equal("成功导入：2条 异常记录：1条 ", Ui.Find<Label>(dialog, "lblImportCount").Text);
             Assert.Equal(new[] { "第3行 客户不能为空 " }, ErrorReasons(dialog));
+            Assert.Equal(new[] { "错误信息=第3行 客户不能为空 ,日期=2026-01-06,型号*=NE555,品牌=ST,年份=2021,封装=DIP8,编码=C2,进价=0.3,单价=0.6,数量=200,金额=120,销售员=张三" }, listed);
             Assert.Contains("导入完成！但存在异常记录！", boxes);
         }
 
@@ -106,6 +109,13 @@ namespace Bradavio.StockManager.Tests
             Assert.Equal(FileUploader.UploadStep.US_IMPORT, uploader.Step);
             Assert.Equal("第3行 数量必须为数字\n", uploader.GetErrorItem(0)[0]);
             Assert.Equal(1, uploader.WebService.ImportIC(uploader.RndStr + "_" + Path.GetFileName(file), 1, uploader.RndStr));
+
+            uploader.LocalFilePath = file;
+            uploader.RunWorkerSync(new System.ComponentModel.DoWorkEventArgs(0));
+
+            Assert.Empty(errors);
+            Assert.Equal(1, uploader.RightCount);
+            Assert.Equal(1, uploader.ErrorCount);
         }
     }
 }

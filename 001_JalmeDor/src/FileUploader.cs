@@ -416,6 +416,14 @@ namespace JalmeDor
                 }
             }
             /// <summary>
+            /// Doubles each double quote, so the value stays whole inside a quoted CSV field.
+            /// </summary>
+            /// <param name="value"></param>
+            /// <returns></returns>
+            public static string CsvValue(string value) {
+                return value == null ? "" : value.Replace("\"", "\"\"");
+            }
+            /// <summary>
             /// 检查是否是日期串
             /// </summary>
             /// <param name="value"></param>
@@ -580,9 +588,8 @@ namespace JalmeDor
         /// <param name="count"></param>
         protected void DoProgressChangedEvent(string statustext,int index,int count)
         {
-            // An index of zero or below is reported as 100. For example, a ProgressChanged event
-            // at 0% reaches OnUploadProgressChanged with curindex 100.
-            if (index <= 0) index = 100;
+            // An index below zero is reported as 0.
+            if (index < 0) index = 0;
             if (OnUploadProgressChanged != null)
                 OnUploadProgressChanged(this, statustext, index, count);
         }
@@ -591,10 +598,8 @@ namespace JalmeDor
         /// </summary>
         /// <param name="errms"></param>
         protected void DoErrorEvent(string errms) {
-            // The errms argument is not passed on; OnError always carries the field _errmsg.
-            // Callers must set _errmsg before calling this, as every call here does.
             if(OnError!=null)
-                OnError(this, _step, _errmsg);
+                OnError(this, _step, errms);
         }
         /// <summary>
         /// 取消事件
@@ -669,10 +674,8 @@ namespace JalmeDor
             set {
                 _includecols = value;
                 string[] cols = _includecols.Split(',');
-                // The loop stops before the last item, so the final name in the list is never
-                // marked for import unless the string ends with a comma, as GetImportCols output
-                // does not.
-                for (int i = 0; i < cols.Length - 1; i++) {
+                // Empty names, such as the one after a trailing comma, are skipped.
+                for (int i = 0; i < cols.Length; i++) {
                     if (string.IsNullOrEmpty(cols[i])) continue;
                     if (ColDefines[cols[i]] != null)
                         ColDefines[cols[i]].IsImportCol = true;
@@ -780,6 +783,13 @@ namespace JalmeDor
         /// <returns></returns>
         protected virtual bool InitUploader()
         {
+            // Every run starts with a clear stop flag, empty row lists and no errors, so the
+            // uploader can run again.
+            bcontinue = true;
+            _recordlist.Clear();
+            _rightlist.Clear();
+            _errorlist.Clear();
+            _errnums = 0;
             DoProgressChangedEvent("正在初始化...", 1, 10);
             if (this.ServiceIsReadyOK == false)
             {
@@ -982,6 +992,8 @@ namespace JalmeDor
 
                     //当前行数据
                     rows = (string[])_recordlist[i];
+                    // A blank CSV line is read back as a null row and skipped.
+                    if (rows == null) continue;
 
                     //检查是否符合定义，不符合定义的直接放入错误列
                     bOk = ColDefines.CheckRowData(rows, ref errmsg,ref bcontinue);
@@ -989,8 +1001,8 @@ namespace JalmeDor
                     //创建空行
                     rightrow = ColDefines.CreateRow(rows);
 
-                    //根据条件检查，rightrow对象做了过滤处理
-                    bOk = CheckRowData(rows, ref rightrow, ref errmsg);
+                    //根据条件检查，rightrow对象做了过滤处理；不符合定义的行仍是错误行
+                    bOk = CheckRowData(rows, ref rightrow, ref errmsg) && bOk;
 
                     if (OnCheckRow != null)
                         OnCheckRow(this, rows, ref rightrow, ref bOk, ref errmsg, ref bcontinue);
@@ -1084,10 +1096,9 @@ namespace JalmeDor
                 {
                     foreach (string rowvalue in rowdata)
                     {
-                        // Each value is quoted and followed by a comma, so every line ends with a
-                        // trailing comma. Embedded quotes are not escaped; StrFilter type 2
-                        // replaces them beforehand.
-                        sb.Append("\"").Append(rowvalue).Append("\",");
+                        // Each value is quoted, with its own quotes doubled, and followed by a
+                        // comma, so every line ends with a trailing comma.
+                        sb.Append("\"").Append(ImportHelper.CsvValue(rowvalue)).Append("\",");
                     }
                     sb.AppendLine();
                     index++;

@@ -37,7 +37,8 @@ namespace JalmeDor
         
         public void uploadok(object sender, UploadCustomerEventArgs e)
         {
-            currentindex = e.Customers.EndIndex;
+            // EndIndex is the last row of the batch the server took; the next batch starts after it.
+            currentindex = e.Customers.EndIndex + 1;
             // Percent maps the uploaded share onto 20..100, since loading and checking already
             // used the first 20. Example: 45 of 90 rows gives 45*80/90+20 = 60. The label is set
             // before EndIndex is clamped, so it can briefly read above 100.
@@ -49,7 +50,7 @@ namespace JalmeDor
             progressBar1.Value = (currentindex * 80 / rightlist.Count + 20);
             progressBar1.Visible = true;
 
-            // rightlist[0] is the header row and EndIndex is the next row to send, so reaching
+            // rightlist[0] is the header row and currentindex the next row to send, so reaching
             // Count ends the upload; otherwise the next batch of up to ten is sent.
             if (currentindex >= rightlist.Count)
             {
@@ -110,9 +111,8 @@ namespace JalmeDor
         }
 
         /// <summary>
-        /// Writes every errorlist entry, header included, as comma-joined lines in the system
-        /// default code page. An empty fname keeps the earlier path. Fields are not quoted, so a
-        /// comma inside a value adds a column.
+        /// Writes every errorlist entry, header included, as comma-joined lines of quoted fields in
+        /// the system default code page. An empty fname keeps the earlier path.
         /// </summary>
         public void saveerrorrecord(string fname)
         {
@@ -128,7 +128,7 @@ namespace JalmeDor
                     string[] strarr = (string[])errorlist[i];
                     for (int j = 0; j < strarr.Length; j++)
                     {
-                        str += strarr[j];
+                        str += "\"" + FileUploader.ImportHelper.CsvValue(strarr[j]) + "\"";
                         if (j < strarr.Length - 1) str += ",";
                     }
                     sw.WriteLine(str);
@@ -241,8 +241,8 @@ namespace JalmeDor
                 ci.IsCustomer = checkitem.Iscustomer;
                 up.CustomerList.Add(ci);
             }
-            // currentindex now points at the last row sent, not the next one. uploadok is then
-            // expected to feed the next start index back through EndIndex.
+            // currentindex now points at the last row sent, not the next one. uploadok then moves
+            // it past the EndIndex the server reports back.
             currentindex = up.EndIndex;
             if (OnUpload != null)
             {
@@ -447,7 +447,9 @@ namespace JalmeDor
 
                     Tcustomerrecord record = new Tcustomerrecord();
                     string[] strarr = (string[])recordlist[i];
-                    string[] strarr1 = new string[13];
+                    // A blank CSV line is read back as a null row and skipped.
+                    if (strarr == null) continue;
+                    string[] strarr1 = new string[14];
 
                     int k = 0;
                     for (int j = 0; j < 13; j++)
@@ -524,22 +526,22 @@ namespace JalmeDor
                     }
                     if (!canadd)
                     {
-                        // Error rows use a column order that differs from the import order. They
-                        // are shown under the shifted source header, so the titles need not match
-                        // the values.
+                        // Error rows keep the import order, so each value sits under its source
+                        // column in the shifted header.
                         strarr1[0] = errormsg;
                         strarr1[1] = record.Pcode;
                         strarr1[2] = record.CompanyName;
-                        strarr1[3] = record.Person;
-                        strarr1[4] = record.Postion;
-                        strarr1[5] = record.Tel;
-                        strarr1[6] = record.Fax;
-                        strarr1[7] = record.QQ;
-                        strarr1[8] = record.Email;
-                        strarr1[9] = record.Address;
-                        strarr1[10] = record.Memo;
-                        strarr1[11] = record.Postal;
-                        strarr1[12] = record.Weburl;
+                        strarr1[3] = record.Address;
+                        strarr1[4] = record.Postal;
+                        strarr1[5] = record.Fax;
+                        strarr1[6] = record.Weburl;
+                        strarr1[7] = record.Person;
+                        strarr1[8] = record.Postion;
+                        strarr1[9] = record.Tel;
+                        strarr1[10] = record.Mobile;
+                        strarr1[11] = record.QQ;
+                        strarr1[12] = record.Email;
+                        strarr1[13] = record.Memo;
                         errorlist.Add(strarr1);
                     }
                     else rightlist.Add(record);

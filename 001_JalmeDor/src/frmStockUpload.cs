@@ -60,7 +60,7 @@ namespace JalmeDor
         ArrayList errorlist = new ArrayList();   //记录错误的数据
 
         private String filename = "";                                         //csv文件路径
-        private string savefilename = Application.StartupPath + "error.csv";  //异常数据保存路径
+        private string savefilename = Path.Combine(Application.StartupPath, "error.csv");  //异常数据保存路径
         String Companycode = "";                                              //公司
 
         bool iswork = false;
@@ -153,6 +153,13 @@ namespace JalmeDor
 
         void ft_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // Completion comes on the transfer's pool thread, so it is re-posted to the UI thread
+            // before any control is touched.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new RunWorkerCompletedEventHandler(ft_RunWorkerCompleted), new object[] { sender, e });
+                return;
+            }
             Ding(); //播放提示声音
                 FileTransferUpload ft = (FileTransferUpload)ftu;
                 // Clearing the Guid marks the transfer as finished, so pause_Click will not try to
@@ -265,9 +272,9 @@ namespace JalmeDor
         public void uploadok(object sender, UploadStockEventArgs e)
         {
             #region //
-            // The owner reports how far the last batch got, and the next batch starts from that
-            // index.
-            currentindex = e.Stocks.EndIndex;
+            // The owner reports the last row of the batch the server took, and the next batch
+            // starts after it.
+            currentindex = e.Stocks.EndIndex + 1;
 
             // Checking covers 0–20% and upload covers the remaining 80%. For example, 10 rows sent
             // out of rightlist.Count 25 gives 10*80/25+20 = 52%.
@@ -277,8 +284,8 @@ namespace JalmeDor
             progressBar1.Value = currentindex * 80 / rightlist.Count + 20;
             progressBar1.Visible = true;
 
-            // EndIndex is the next row to send and rightlist.Count includes the header, so reaching
-            // Count means every data row has been sent.
+            // currentindex is the next row to send and rightlist.Count includes the header, so
+            // reaching Count means every data row has been sent.
             if (currentindex >= rightlist.Count)
             {
                 DoUpLoadOK(sender, e);
@@ -304,7 +311,7 @@ namespace JalmeDor
 
             FileStream fs = new FileStream(savefilename, FileMode.Create, FileAccess.ReadWrite);
             // Encoding.Default is the system ANSI code page, so the file opens correctly in local
-            // spreadsheet tools. Cells are joined with plain commas and are not quoted.
+            // spreadsheet tools. Cells are quoted and joined with commas.
             StreamWriter sw = new StreamWriter(fs, System.Text.Encoding.Default);
             string ct = "";
             for (int i = 0; i < errorlist.Count; i++)
@@ -313,7 +320,7 @@ namespace JalmeDor
                 string[] row = (string[])errorlist[i];
                 for (int j = 0; j < row.Length; j++)
                 {
-                    ct += row[j];
+                    ct += "\"" + FileUploader.ImportHelper.CsvValue(row[j]) + "\"";
                     if (j < row.Length - 1) ct += ",";
                 }
                 sw.WriteLine(ct);
@@ -431,7 +438,7 @@ namespace JalmeDor
             UploadStockParameter uploadstockparameter = new UploadStockParameter();
             uploadstockparameter.StartIndex = currentindex;
             // Each batch holds at most 10 rows. For example, with currentindex 1 and
-            // rightlist.Count 25, TotalCount is 10 and EndIndex is 10.
+            // rightlist.Count 25, TotalCount is 10 and EndIndex is 10, the batch's last row.
             uploadstockparameter.TotalCount = Math.Min(10, rightlist.Count - currentindex);
             uploadstockparameter.EndIndex = uploadstockparameter.TotalCount + currentindex - 1;
 
@@ -443,8 +450,8 @@ namespace JalmeDor
                 stockinfo.Description = temprecord.descript;
                 stockinfo.Marking = temprecord.Mark;
                 stockinfo.Packaging = temprecord.Case;
-                // Convert.ToDecimal throws on text that does not parse. Only count is checked as
-                // numeric in Check, and an empty price converts to 0 here.
+                // Check has made count and the prices numbers; a price column that is not read
+                // stays null and converts to 0 here.
                 stockinfo.PCostPrice = Convert.ToDecimal(temprecord.inprice);
                 stockinfo.PMemo = temprecord.Memo;
                 stockinfo.PModel = temprecord.module;
@@ -481,23 +488,23 @@ namespace JalmeDor
                for (int i = 1; i < rightlist.Count; i++)
                {
                     Ttemprecord temprecord = (Ttemprecord)rightlist[i];
-                    // Each field is wrapped in double quotes and followed by a comma, including
-                    // the last one. The column order is fixed here and is independent of the
-                    // optional-column flags.
-                    sw.Write(string.Format("\"{0}\",", temprecord.module)); //型号
-                    sw.Write(string.Format("\"{0}\",", temprecord.productor));  //厂商
-                    sw.Write(string.Format("\"{0}\",", temprecord.year));  //年份
-                    sw.Write(string.Format("\"{0}\",", temprecord.package));  //Brand
-                    sw.Write(string.Format("\"{0}\",", temprecord.count));  //数量
-                    sw.Write(string.Format("\"{0}\",", temprecord.inprice));  //成本
-                    sw.Write(string.Format("\"{0}\",", temprecord.outprice));  //价格
+                    // Each field is wrapped in double quotes, with its own quotes doubled, and
+                    // followed by a comma, including the last one. The column order is fixed here
+                    // and is independent of the optional-column flags.
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.module))); //型号
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.productor)));  //厂商
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.year)));  //年份
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.package)));  //Brand
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.count)));  //数量
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.inprice)));  //成本
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.outprice)));  //价格
                     // This column is always written empty.
                     sw.Write(string.Format("\"{0}\",", ""));  //销售成本价 暂时没有
-                    sw.Write(string.Format("\"{0}\",", temprecord.Case));  //包装  
-                    sw.Write(string.Format("\"{0}\",", temprecord.descript));  //产品描述   
-                    sw.Write(string.Format("\"{0}\",", temprecord.Location));  //库存位置           
-                    sw.Write(string.Format("\"{0}\",", temprecord.Memo));  //产品备忘   
-                    sw.Write(string.Format("\"{0}\",", temprecord.Mark));  //标识       
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.Case)));  //包装  
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.descript)));  //产品描述   
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.Location)));  //库存位置           
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.Memo)));  //产品备忘   
+                    sw.Write(string.Format("\"{0}\",", FileUploader.ImportHelper.CsvValue(temprecord.Mark)));  //标识       
                     sw.Write(string.Format("\"{0}\",", Companycode));  //公司
                     sw.WriteLine();
                     SetStatusText("正在使用上传模块打包数据文件...", i, rightlist.Count);
@@ -549,8 +556,7 @@ namespace JalmeDor
                                 DOExcel.Csv.xiaoraoread xos = new DOExcel.Csv.xiaoraoread(filename);
                                 for (int i = 0; i < xos.RowCount; i++)
                                 {
-                                    // getrow may return null. Check reads each row's Length, so a
-                                    // null row ends up in the catch there.
+                                    // getrow returns null for a blank line; Check skips such rows.
                                     string[] rowdata = xos.getrow(i);
                                     //注意rowdata可能是空值
                                     recordlist.Add(rowdata);
@@ -685,7 +691,7 @@ namespace JalmeDor
             }
             else
             {
-                value = s.Substring(_len);
+                value = s.Substring(0, _len);
             }
             #endregion
         }
@@ -728,6 +734,7 @@ namespace JalmeDor
                     Ttemprecord temprecord = new Ttemprecord();
 
                     string[] row = (string[])recordlist[j];
+                    if (row == null) continue;
                     int rowindex = 0;
                     // i walks the 12 logical fields in a fixed order, while rowindex advances only
                     // for fields that are enabled. The file's columns must therefore appear in
@@ -782,11 +789,25 @@ namespace JalmeDor
                             case 5:
                                 if (!icInprice) break;
                                 rowindex++;
+                                // Prices are checked as the quantity is, so every row sent holds
+                                // numbers in them.
+                                Strfilter(ref cell, 1, 50);
+                                if (!isnum(cell))
+                                {
+                                    errorStr += "进价必须为数字";
+                                    right = false;
+                                }
                                 temprecord.inprice = cell;
                                 break;
                             case 6:
                                 if (!icOutprice) break;
                                 rowindex++;
+                                Strfilter(ref cell, 1, 50);
+                                if (!isnum(cell))
+                                {
+                                    errorStr += "定价必须为数字";
+                                    right = false;
+                                }
                                 temprecord.outprice = cell;
                                 break;
                             case 7:
@@ -827,13 +848,13 @@ namespace JalmeDor
                         relist[5] = temprecord.count;
                         relist[6] = temprecord.inprice;
                         relist[7] = temprecord.outprice;
-                        // Cell 8 holds the description and cell 9 holds the packaging, which
-                        // matches the column order of the title row.
-                        relist[9] = temprecord.Case;
-                        relist[8] = temprecord.descript;
-                        relist[12] = temprecord.Memo;
-                        relist[10] = temprecord.Location;
-                        relist[11] = temprecord.Mark;
+                        // The cells follow the order Check reads the fields in, which is the
+                        // column order of the title row when every column is in the file.
+                        relist[8] = temprecord.Case;
+                        relist[9] = temprecord.descript;
+                        relist[10] = temprecord.Memo;
+                        relist[11] = temprecord.Location;
+                        relist[12] = temprecord.Mark;
 
                         errorlist.Add(relist);
                     }

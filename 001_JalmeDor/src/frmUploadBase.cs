@@ -497,8 +497,7 @@ namespace JalmeDor
             //使用invoke来处理多线程不支持
             if (this.InvokeRequired)
             {
-                // Invoke blocks the worker until the result boxes are dismissed and the form has
-                // closed.
+                // Invoke blocks the worker until the result boxes are dismissed.
                 FileUploader.OnCompletedEventHandler fn = new FileUploader.OnCompletedEventHandler(OnCompleted);
                 this.Invoke(fn, sender, inrows, errrows);
             }
@@ -533,11 +532,10 @@ namespace JalmeDor
                 {
                     if (inrows>0)
                         MessageBox.Show("导入完成！");
+                    // With no rejected rows the form closes on completion; otherwise it stays open
+                    // so the grid can be looked at and exported.
+                    this.Close();
                 }
-
-                // The form closes on completion in every branch, including right after
-                // ShowErrorRecord has filled the grid.
-                this.Close();
             }
         }
         #endregion
@@ -655,11 +653,11 @@ namespace JalmeDor
                 {
                     rows = "";
                     string[] sRows = _uploader.GetErrorItem(r);
-                    // Fields are joined with plain commas and no quoting, so a value that holds a
-                    // comma splits into extra columns.
+                    // Fields are quoted and joined with commas, so a value that holds a comma stays
+                    // in its column.
                     for (int c = 0; c < sRows.Length; c++)
                     {
-                        rows += sRows[c];
+                        rows += "\"" + FileUploader.ImportHelper.CsvValue(sRows[c]) + "\"";
                         if (c < sRows.Length - 1) rows += ",";
                     }
                     sw.WriteLine(rows);

@@ -72,7 +72,7 @@ namespace Bradavio.StockManager.Client
         {
             frmNotify tempfrmNotify = new frmNotify();
             tempfrmNotify.Onclose += new EventHandler(OnFrmNotifyClose);
-            tempfrmNotify.OnNotifyBack += OnBackNotify;
+            tempfrmNotify.OnNotifyBack += new NotifyeventHandler(Onbackobject);
             if (NotifyList.Count > 0)
             {
                 int top = NotifyList[NotifyList.Count - 1].Top - NotifyList[NotifyList.Count - 1].Height;

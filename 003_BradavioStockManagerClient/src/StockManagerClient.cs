@@ -55,6 +55,10 @@ namespace Bradavio.StockManager.Client {
 		/// Holds the text after the last complete datagram until its end tag arrives.
 		/// </summary>
 		private string mBufferStr = "";	// 接收到但尚未处理的数据
+		/// <summary>
+		/// Keeps the bytes of a character split between two receives until the rest arrives.
+		/// </summary>
+		private System.Text.Decoder mDecoder = System.Text.Encoding.UTF8.GetDecoder();
 
 		#region Client 事件
 		public event ClientEventHandler OnWork;
@@ -544,7 +548,7 @@ namespace Bradavio.StockManager.Client {
 			this._rndStr = "";
 			// Clearing the pending commands means late replies from the old session are ignored by
 			// Receive.
-			cmdTable.Clear();					// 清空所有挂起的命令
+			lock( cmdTable ) cmdTable.Clear();					// 清空所有挂起的命令
 			this._cmdSequence = 0;
 			// Without this, the timeout would fire after a close and report a second socket error.
 			timerTimeOut.Enabled = false;		// 不检查服务器反映的时间
@@ -660,8 +664,9 @@ namespace Bradavio.StockManager.Client {
 		/// <param name="cmd"></param>
 		public void Send(ClientCommand cmd) {
 			// Hashtable.Add throws on a duplicate key, so each command must take a fresh sequence
-			// from NextCmdSequence. Commands remove themselves through RemoveCmd.
-			cmdTable.Add(cmd.Sequence, cmd);
+			// from NextCmdSequence. Commands remove themselves through RemoveCmd. The UI, the
+			// heartbeat timer and the socket thread all change the table, so it is locked.
+			lock( cmdTable ) cmdTable.Add(cmd.Sequence, cmd);
 			Send(cmd.Datagrm4Send);
 		}
 
@@ -672,8 +677,7 @@ namespace Bradavio.StockManager.Client {
 		public int NextCmdSequence() {
 			// The counter restarts at 0 in CloseSilence, so the first command of every connection
 			// is sequence 1.
-			this._cmdSequence++;
-			return _cmdSequence;
+			return System.Threading.Interlocked.Increment(ref this._cmdSequence);
 		}
 
 		/// <summary>
@@ -681,7 +685,7 @@ namespace Bradavio.StockManager.Client {
 		/// </summary>
 		/// <param name="seq"></param>
 		public void RemoveCmd(int seq) {
-			cmdTable.Remove(seq);
+			lock( cmdTable ) cmdTable.Remove(seq);
 		}
 
 		/// <summary>
@@ -722,7 +726,8 @@ namespace Bradavio.StockManager.Client {
 			// Any exception here is swallowed, so one bad chunk never reaches the socket's receive
 			// callback. Data already framed is still processed.
 			try {
-				string cmdString = System.Text.Encoding.UTF8.GetString(buffer);
+				char[] chars = new char[mDecoder.GetCharCount(buffer, 0, buffer.Length)];
+				string cmdString = new string(chars, 0, mDecoder.GetChars(buffer, 0, buffer.Length, chars, 0));
 				// 删除缓冲区中的 \0
 				cmdString = cmdString.Replace("\0", "");
 
@@ -744,7 +749,12 @@ namespace Bradavio.StockManager.Client {
 						// before the first start tag is dropped along with the datagram.
 						string raw = this.mBufferStr.Substring(m1.Index, m2.Index - m1.Index + endLabel.Length);
 						this.mBufferStr = this.mBufferStr.Substring(m2.Index + endLabel.Length);
-						HandleResponse(raw);
+						// A handler's exception ends only this datagram, so the ones after it are
+						// still handled.
+						try {
+							HandleResponse(raw);
+						} catch( Exception ) {
+						}
 					} else {
 						break;							// 还没有接收到完整的数据报
 					}

@@ -151,15 +151,13 @@ namespace Bradavio.StockManager.Client
             try
             {
                 XmlSerializer xs = new XmlSerializer(typeof(StockManagerConfig));
-                StreamReader sr = new StreamReader(path, Encoding.UTF8);
-                result = (StockManagerConfig)xs.Deserialize(sr);
-                if (result.UploaderServer.ToLower().IndexOf("http") < 0)
+                using (StreamReader sr = new StreamReader(path, Encoding.UTF8))
+                    result = (StockManagerConfig)xs.Deserialize(sr);
+                // A file without an uploader server leaves it null.
+                if (result.UploaderServer != null && result.UploaderServer.ToLower().IndexOf("http") < 0)
                 {
                     result.UploaderServer = "http://" + result.UploaderServer;
                 }
-
-                sr.Close();
-                sr.Dispose();
             }
             catch (Exception e)
             {
@@ -179,19 +177,20 @@ namespace Bradavio.StockManager.Client
             {
                 XmlSerializer xs = new XmlSerializer(typeof(StockManagerConfig));
 
-                // Resets the attributes to Normal, clearing read-only, so the file can be
-                // overwritten. SetAttributes throws if the file does not exist yet.
+                // Resets the attributes of an existing file to Normal, clearing read-only, so the
+                // file can be overwritten. A new file is simply created.
                 FileAttributes attr = new FileAttributes();
                 attr = FileAttributes.Normal;
-                File.SetAttributes(path, attr);
+                if (File.Exists(path))
+                    File.SetAttributes(path, attr);
 
-                StreamWriter sw = new StreamWriter(path, false, Encoding.UTF8);
-                xs.Serialize(sw, config);
-                sw.Close();
-                sw.Dispose();
+                using (StreamWriter sw = new StreamWriter(path, false, Encoding.UTF8))
+                    xs.Serialize(sw, config);
             }
-            catch (Exception)
-            { }
+            catch (Exception e)
+            {
+                throw new Exception("不能保存StockManagerConfig配置文件：" + e.Message);
+            }
         }
     }
 }

@@ -84,6 +84,7 @@ namespace Bradavio.StockManager.Client
                 // catch turns that into an empty string.
                 pKey = pKey.OpenSubKey(subKey);
                 object value = pKey.GetValue(name);
+                pKey.Close();
                 if (value != null)
                 {
                     return value.ToString();
@@ -110,7 +111,10 @@ namespace Bradavio.StockManager.Client
                 // needs the path to exist first.
                 RegistryKey key = pKey.CreateSubKey(subKey);
                 if (key != null)
+                {
                     key.SetValue(name, s);
+                    key.Close();
+                }
             }
             catch (Exception e)
             {

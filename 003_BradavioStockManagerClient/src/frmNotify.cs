@@ -158,7 +158,7 @@ namespace Bradavio.StockManager.Client
             {
                 Onclose(this, e);
             }
-            AnimateWindow(this.Handle, CloseTime, AW_HIDE|AW_VER_NEGATIVE);
+            AnimateWindow(this.Handle, CloseTime, AW_SLIDE|AW_HIDE|AW_VER_NEGATIVE);
         }
         public event EventHandler Onclose;
         public event NotifyeventHandler OnNotifyBack;

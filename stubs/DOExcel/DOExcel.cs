@@ -74,7 +74,7 @@ namespace DOExcel.Csv
 {
     /// <summary>
     /// A CSV file in the machine's default encoding; quoted fields may hold commas, quotes ("")
-    /// and line breaks. Row 0 is the first line, the header like any row.
+    /// and line breaks. Row 0 is the first line, the header like any row; a blank line is a null row.
     /// </summary>
     public class xiaoraoread
     {
@@ -102,7 +102,7 @@ namespace DOExcel.Csv
                 {
                     fields.Add(field.ToString());
                     field.Length = 0;
-                    rows.Add(fields.ToArray());
+                    rows.Add(fields.Count == 1 && fields[0] == "" ? null : fields.ToArray());
                     fields.Clear();
                 }
                 else field.Append(ch);

@@ -2,7 +2,7 @@
 // users.txt beside it (user name and password only: it issues and checks no licence, serial
 // number or machine id) and does the server's work over the datagram protocol: friend lists,
 // online status, message routing, offline messages, heartbeat, use-time end and the stock,
-// customer and quote uploads.
+// customer and quote uploads, answering each batch with its own start and end index.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -272,21 +272,21 @@ namespace Bradavio.StockManager.StandIn
                     if (stock == null) { Send(s, 406000, seq, null); return; }
                     foreach (StockInfo r in stock.StockList)
                         Console.WriteLine("{0} 库存: {1} {2} {3} {4} {5}", me.UserName, r.PModel, r.PProductor, r.PProductDate, r.PQuantity, r.PPrice);
-                    Send(s, 206000, seq, new UploadStockParameter(stock.TotalCount, stock.StartIndex, stock.StartIndex + stock.StockList.Count));
+                    Send(s, 206000, seq, new UploadStockParameter(stock.TotalCount, stock.StartIndex, stock.EndIndex));
                     break;
                 case 106020:
                     UploadCustomerParameter cust = Read<UploadCustomerParameter>(dg);
                     if (cust == null) { Send(s, 406020, seq, null); return; }
                     foreach (CustomerInfo r in cust.CustomerList)
                         Console.WriteLine("{0} {1}: {2} {3} {4} {5}", me.UserName, r.IsCustomer ? "客户" : "供应商", r.Pcode, r.CompanyName, r.Person, r.Tel);
-                    Send(s, 206020, seq, new UploadCustomerParameter(cust.TotalCount, cust.StartIndex, cust.StartIndex + cust.CustomerList.Count));
+                    Send(s, 206020, seq, new UploadCustomerParameter(cust.TotalCount, cust.StartIndex, cust.EndIndex));
                     break;
                 case 106030:
                     UploadQuotePriceParameter quote = Read<UploadQuotePriceParameter>(dg);
                     if (quote == null) { Send(s, 406030, seq, null); return; }
                     foreach (QuotePriceInfo r in quote.Quotelist)
                         Console.WriteLine("{0} 报价: {1} {2} {3} {4}", me.UserName, r.PModel, r.PProductor, r.PQuantity, r.PQuotePrice);
-                    Send(s, 206030, seq, new UploadQuotePriceParameter(quote.TotalCount, quote.StartIndex, quote.StartIndex + quote.Quotelist.Count));
+                    Send(s, 206030, seq, new UploadQuotePriceParameter(quote.TotalCount, quote.StartIndex, quote.EndIndex));
                     break;
             }
         }

@@ -303,8 +303,8 @@ namespace Bradavio.StockManager.Client
             // Stored under our own user ID with sender before receiver, so the partner is passed
             // first here and last in btnSend_Click.
             StockManagerClientDB.SaveMsg(_selfUserInfo.UserID, ChatToUserInfo, SelfUserInfo, instantMsg);
-            // Flashes the caption once, and only when this form lacks focus.
-            if(!this.Focused)
+            // Flashes the caption once, and only when neither this form nor its controls have focus.
+            if(!this.ContainsFocus)
             FlashWindow(this.Handle, true);
         }
 
@@ -351,9 +351,14 @@ namespace Bradavio.StockManager.Client
             AppendChatText(msg.Message, 18);
         }
 
+        /// <summary>
+        /// One font serves the lines of the same style, so no font is made per line.
+        /// </summary>
+        private Font chatFont;
         private void AppendChatText(string s, int indent, Color color, FontStyle style)
         {
-            AppendChatText(s, indent, color, new Font("宋体", 9, style));
+            if (chatFont == null || chatFont.Style != style) chatFont = new Font("宋体", 9, style);
+            AppendChatText(s, indent, color, chatFont);
         }
         private void AppendChatText(string s, int indent, Color color, Font font)
         {
@@ -439,7 +444,10 @@ namespace Bradavio.StockManager.Client
             if(e.Control&&e.KeyCode== Keys.Return)
             {
                 btnSend_Click(sender, e);
+                // SuppressKeyPress also drops the character the key would type, so no line break
+                // is left in the emptied input box.
                 e.Handled =true;
+                e.SuppressKeyPress = true;
             }
         }
     }

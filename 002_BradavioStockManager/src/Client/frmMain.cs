@@ -575,10 +575,11 @@ namespace Bradavio.StockManager.Client
             reader.OnError += delegate(object sender, FileUploader.UploadStep step, string errmsg) { lblStatus.Text = errmsg; };
             if (!reader.Read(filePath)) return;
             string[] fields = includeField.Split(',');
-            UploadQuotePriceParameter quotes = new UploadQuotePriceParameter(reader.RecordCount - 1, 1, reader.RecordCount - 1);
+            UploadQuotePriceParameter quotes = new UploadQuotePriceParameter();
             for (int r = 1; r < reader.RecordCount; r++)
             {
                 string[] row = reader.GetRecordItem(r);
+                if (row == null) continue;
                 QuotePriceInfo quote = new QuotePriceInfo();
                 for (int c = 0; c < fields.Length && c < row.Length; c++)
                 {
@@ -587,13 +588,16 @@ namespace Bradavio.StockManager.Client
                 }
                 quotes.Quotelist.Add(quote);
             }
+            // One batch of every row read: rows 1 to the count. Blank lines are skipped.
+            quotes.StartIndex = 1;
+            quotes.TotalCount = quotes.EndIndex = quotes.Quotelist.Count;
             quoteBackUrl = backUrl;
             client.UploadQuotePrice(quotes);
         }
 
         private void client_OnUploadQuotePrice(object sender, UploadQuotePriceEventArgs e)
         {
-            lblStatus.Text = e.WorkMessage + "：" + (e.quoteprices.EndIndex - e.quoteprices.StartIndex) + "条";
+            lblStatus.Text = e.WorkMessage + "：" + (e.quoteprices.EndIndex - e.quoteprices.StartIndex + 1) + "条";
             GoBack(quoteBackUrl);
         }
         #endregion

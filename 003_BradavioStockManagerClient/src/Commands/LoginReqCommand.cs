@@ -51,8 +51,6 @@ namespace Bradavio.StockManager.Client.Commands
 
                     client.RaiseOnLogin("已经登录到服务器");
 
-                    // Only the success path removes this command by sequence; failure replies
-                    // leave it registered.
                     client.RemoveCmd(Sequence);
 
                     // The friend list is asked for only after a successful login.
@@ -74,6 +72,8 @@ namespace Bradavio.StockManager.Client.Commands
                     this.Client.RaiseOnLoinFailed("此帐号已经被禁用，您现在不能登录！");
                     break;
             }
+            // A failure reply ends the command too.
+            client.RemoveCmd(Sequence);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Bradavio.StockManager.Client.Commands
                     client.RemoveCmd(this.Sequence);
                     break;
                 case 406020://上传用户信息发生错误
-                    // The error reply only removes the pending command; no event is raised for it.
+                    client.RaiseOnErr("上传用户信息发生错误！", this, null);
                     client.RemoveCmd(this.Sequence);
                     break;
             }

@@ -225,7 +225,8 @@ namespace Bradavio.StockManager.Client.Data
                     // columns.
                     mp = Parameter.LoadFromXmlString<MessageParameter>(dr["Message"].ToString());
                 }
-                catch { }
+                // A row whose XML cannot be read is left out of the page.
+                catch { continue; }
                 MessageParameterWithUserInfo mp1 = new MessageParameterWithUserInfo();
                 mp1.FromUserID = mp.FromUserID;
                 mp1.ToUserID =mp.ToUserID;

@@ -6,8 +6,9 @@ using System.Text;
 namespace Bradavio.StockManager.Client.Net
 {
     /// <summary>
-    /// TCP client built on the Begin/End socket pattern. Every event is raised through BeginInvoke
-    /// on thread-pool threads, so handlers run out of order and off the UI thread.
+    /// TCP client built on the Begin/End socket pattern. Every event but OnReceive is raised through
+    /// BeginInvoke on thread-pool threads, so those handlers run out of order and off the UI thread;
+    /// OnReceive is raised in order on the socket's callback thread.
     /// </summary>
     public class AsynTcpClient
     {
@@ -182,7 +183,8 @@ namespace Bradavio.StockManager.Client.Net
                 Delegate[] invocationList = OnReceive.GetInvocationList();
                 foreach (SocketEventHandler myAction in invocationList)
                 {
-                    myAction.BeginInvoke(this, new SocketEventArgs(msg, text, data), null, null);
+                    // Called directly, so received data reaches the handlers in the order it came.
+                    myAction(this, new SocketEventArgs(msg, text, data));
                 }
             }
         }
@@ -204,8 +206,8 @@ namespace Bradavio.StockManager.Client.Net
             {
                 RaiseOnConnectFailed("连接到" + Host + "," + Port.ToString() + "错误：" + ex.Message);
                 _connected = false;
-                // Close returns at once when not connected, so on this path no OnClose is raised.
-                this.Close();
+                // The socket is closed without OnClose; only OnConnectFailed tells callers.
+                this.CloseConnection();
             }
         }
 
@@ -238,26 +240,33 @@ namespace Bradavio.StockManager.Client.Net
         public void Close()
         {
             // Close, ClosePassivity and CloseBySocketError all do nothing when not connected, so
-            // the first close reason wins and only one close event is raised.
-            if (!Connected)return;
- 
-            this.CloseConnection();
+            // the first close reason wins and only one close event is raised; the lock keeps two
+            // threads from both closing.
+            lock (this)
+            {
+                if (!Connected) return;
+                this.CloseConnection();
+            }
             RaiseOnClose("连接已经关闭");
         }
 
         public void ClosePassivity()
         {
-            if (!Connected)return;
-
-            this.CloseConnection();
+            lock (this)
+            {
+                if (!Connected) return;
+                this.CloseConnection();
+            }
             RaiseOnClosePassivity("远程主机关闭了Socket，连接已经关闭");
         }
 
         public void CloseBySocketError()
         {
-            if (!Connected) return;
-
-            this.CloseConnection();
+            lock (this)
+            {
+                if (!Connected) return;
+                this.CloseConnection();
+            }
             RaiseOnSocketErrorClose("网络通信错误，连接已经关闭");
         }
 
@@ -323,19 +332,19 @@ namespace Bradavio.StockManager.Client.Net
             catch (SocketException e)
             {
                 RaiseOnConnectFailed("连接到" + Host + "," + Port.ToString() + "错误：" + e.Message);
-                // Connected is still false here, so Close does nothing, and only OnConnectFailed
-                // tells callers about the failure.
-                this.Close();
+                // The socket is closed without OnClose; only OnConnectFailed tells callers about
+                // the failure.
+                this.CloseConnection();
             }
             catch (ObjectDisposedException e)
             {
                 RaiseOnConnectFailed("连接到" + Host + "," + Port.ToString() + "错误：" + e.Message);
-                this.Close();
+                this.CloseConnection();
             }
             catch (Exception e)
             {
                 RaiseOnConnectFailed("连接到" + Host + "," + Port.ToString() + "错误：" + e.Message);
-                this.Close();
+                this.CloseConnection();
             }
         }
 
@@ -359,18 +368,16 @@ namespace Bradavio.StockManager.Client.Net
                     return;
                 }
 
-                // The whole buffer is copied and decoded, not only recv bytes, so bytes after recv
-                // are whatever the buffer held; in a fresh buffer that is zeros. For example, 10
-                // bytes received into 1024 give 1014 trailing zero bytes in the text.
-                byte[] buffer2 = new byte[buffer.Length];
-                buffer.CopyTo(buffer2, 0);
-
-                // The next receive is started before handlers are raised, so reading goes on while
-                // data is handed off.
-                Receive();
+                // Only the recv bytes received are copied and decoded.
+                byte[] buffer2 = new byte[recv];
+                Array.Copy(buffer, buffer2, recv);
 
                 string text = this.Encode.GetString(buffer2);
                 RaiseOnReceive("收到数据。", text, buffer2);
+
+                // The next receive is started once the handlers have taken this data, so no later
+                // data overtakes it.
+                Receive();
             }
             catch (SocketException e)
             {
