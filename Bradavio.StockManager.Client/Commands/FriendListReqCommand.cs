@@ -9,7 +9,7 @@ namespace Bradavio.StockManager.Client.Commands
         public FriendListReqCommand(Parameter param, StockManagerClient client)
             : base(param, client)
         {
-            this._cmd = CommandFactory.CreateCommand(102010, 1);
+            this._cmd = CommandFactory.CreateCommand(102010, CommandVersion.V1);
         }
 
         public override void ReceiveDatagram(Protocol.Datagram dg)

@@ -47,7 +47,7 @@ namespace Bradavio.StockManager.Client.Commands
             StockManagerClient client):base(param,client)
         {
             // 106010 is the request code; the server answers it with 206010.
-            this._cmd = CommandFactory.CreateCommand(106010, 1);
+            this._cmd = CommandFactory.CreateCommand(106010, CommandVersion.V1);
         }
     }
 }

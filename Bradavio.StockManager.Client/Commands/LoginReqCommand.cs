@@ -16,7 +16,7 @@ namespace Bradavio.StockManager.Client.Commands
             : base(param, client)
         {
             // _cmd is set here, after the base constructor has taken the sequence.
-            _cmd = CommandFactory.CreateCommand(101010, 1);
+            _cmd = CommandFactory.CreateCommand(101010, CommandVersion.V1);
         }
 
         public override void ReceiveDatagram(Datagram dg)
@@ -59,7 +59,7 @@ namespace Bradavio.StockManager.Client.Commands
                     cmd.Send();
 
                     break;
-                case 401010:
+                case CommandCode.UserOrPwdIncorret:
                     this.Client.RaiseOnLoinFailed("用户名或密码错误，请检查您输入的用户名及密码！");
                     break;
                 case 401011:

@@ -16,7 +16,7 @@ namespace Bradavio.StockManager.Client.Commands
         public OffLineMsgReqCommand(Parameter param, StockManagerClient client)
             : base(param, client)
         {
-            this._cmd = CommandFactory.CreateCommand(103020, 1);
+            this._cmd = CommandFactory.CreateCommand(103020, CommandVersion.V1);
         }
 
         public override void ReceiveDatagram(Protocol.Datagram dg)

@@ -48,7 +48,7 @@ namespace Bradavio.StockManager.Client.Commands
             StockManagerClient client)
             :base(param,client)
         {
-            this._cmd = CommandFactory.CreateCommand(103000, 1);
+            this._cmd = CommandFactory.CreateCommand(103000, CommandVersion.V1);
         }
     }
 }

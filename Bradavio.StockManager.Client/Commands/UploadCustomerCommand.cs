@@ -47,7 +47,7 @@ namespace Bradavio.StockManager.Client.Commands
             :base(param,client)
         {
             // The request is 106020; replies come back as 206020 on success or 406020 on error.
-            this._cmd = CommandFactory.CreateCommand(106020, 1);
+            this._cmd = CommandFactory.CreateCommand(106020, CommandVersion.V1);
         }
     }
 }

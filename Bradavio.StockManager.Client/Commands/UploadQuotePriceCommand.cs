@@ -46,7 +46,7 @@ namespace Bradavio.StockManager.Client.Commands
             StockManagerClient client)
             :base(param,client)
         {
-            this._cmd = CommandFactory.CreateCommand(106030, 1);
+            this._cmd = CommandFactory.CreateCommand(106030, CommandVersion.V1);
         }
     }
 }

@@ -47,7 +47,7 @@ namespace Bradavio.StockManager.Client.Commands
             :base(param,client)
         {
             // The request is 106000; replies come back as 206000 on success or 406000 on error.
-            this._cmd = CommandFactory.CreateCommand(106000, 1);
+            this._cmd = CommandFactory.CreateCommand(106000, CommandVersion.V1);
         }
     }
 }
