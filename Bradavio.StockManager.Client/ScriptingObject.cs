@@ -65,16 +65,14 @@ namespace Bradavio.StockManager.Client
             {
                 string webUrl = GetWebUrl("http://" + this.WebHost + urlStr);
                 if (webUrl == null) return;
-                IntPtr result = new IntPtr();
-                ShellExecute(result, new StringBuilder("Open"), new StringBuilder(webUrl), new StringBuilder(""), new StringBuilder(""), 1);
+                ShellExecute(IntPtr.Zero, new StringBuilder("Open"), new StringBuilder(webUrl), new StringBuilder(""), new StringBuilder(""), 1);
                 return;
             }
             if (urlStr.ToLower().IndexOf("bradavio.example/") > 0)
             {
                 string webUrl = GetWebUrl(urlStr);
                 if (webUrl == null) return;
-                IntPtr result = new IntPtr();
-                ShellExecute(result, new StringBuilder("Open"), new StringBuilder(webUrl), new StringBuilder(""), new StringBuilder(""), 1);
+                ShellExecute(IntPtr.Zero, new StringBuilder("Open"), new StringBuilder(webUrl), new StringBuilder(""), new StringBuilder(""), 1);
                 return;
             }
             frmWithBrowser browserForm = new frmWithBrowser();

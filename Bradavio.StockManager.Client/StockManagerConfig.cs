@@ -127,10 +127,10 @@ namespace Bradavio.StockManager.Client
                 // The first 41 bytes of the written output are dropped and only the rest is
                 // decoded; the stream must hold more than 41 bytes or the array size becomes
                 // negative.
-                byte[] temmsstr = new byte[ms.Length - 41];
+                byte[] strBytes = new byte[ms.Length - 41];
                 ms.Seek(41, SeekOrigin.Begin);
-                ms.Read(temmsstr, 0, temmsstr.Length);
-                result = Encoding.UTF8.GetString(temmsstr);
+                ms.Read(strBytes, 0, strBytes.Length);
+                result = Encoding.UTF8.GetString(strBytes);
                 // The writer is closed only after the stream has been read.
                 xw.Close();
                 ms.Close();
@@ -179,10 +179,8 @@ namespace Bradavio.StockManager.Client
 
                 // Resets the attributes of an existing file to Normal, clearing read-only, so the
                 // file can be overwritten. A new file is simply created.
-                FileAttributes attr = new FileAttributes();
-                attr = FileAttributes.Normal;
                 if (File.Exists(path))
-                    File.SetAttributes(path, attr);
+                    File.SetAttributes(path, FileAttributes.Normal);
 
                 using (StreamWriter sw = new StreamWriter(path, false, Encoding.UTF8))
                     xs.Serialize(sw, config);
