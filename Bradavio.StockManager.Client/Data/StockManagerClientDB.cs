@@ -158,16 +158,16 @@ namespace Bradavio.StockManager.Client.Data
                 }
                 // Removes duplicates by partner UserID, because a sent row and a received row map
                 // to the same partner. The first row seen wins.
-                bool allready = true;
+                bool notListed = true;
                 foreach (UserInfo dtui in users)
                 {
                     if (dtui.UserID == ui.UserID)
                     {
-                        allready = false;
+                        notListed = false;
                         break;
                     }
                 }
-                if (allready)
+                if (notListed)
                     users.Add(ui);
             }
             return users;
