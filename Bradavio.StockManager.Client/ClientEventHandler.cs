@@ -1,8 +1,3 @@
-using System.Windows.Forms;
-
- 
-using System.Data.OleDb;
-
 namespace Bradavio.StockManager.Client
 {
     /// <summary>
