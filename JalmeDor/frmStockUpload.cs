@@ -161,10 +161,9 @@ namespace JalmeDor
                 return;
             }
             Ding(); //播放提示声音
-                FileTransferUpload ft = (FileTransferUpload)ftu;
                 // Clearing the Guid marks the transfer as finished, so pause_Click will not try to
                 // cancel it.
-                ft.Guid = "";
+                ftu.Guid = "";
                 if (e.Cancelled)
                 {
                     MessageBox.Show("库存导入已取消！");
@@ -927,8 +926,6 @@ namespace JalmeDor
                 lookbtn.Visible = errorlist.Count > 1 ? true : false;
                 OutBtn.Visible = errorlist.Count > 1 ? true : false;
                 progressBar1.Value = progressBar1.Maximum;
-                lookbtn.Visible = errorlist.Count > 1 ? true : false;
-                OutBtn.Visible = errorlist.Count > 1 ? true : false;
 
                 for (int i = 1; i < errorlist.Count; i++)
                 {
@@ -978,7 +975,7 @@ namespace JalmeDor
                             // transfer is cancelled too.
                             if(ftu.Guid!="")
                             {
-                                ((BackgroundWorker)ftu).CancelAsync();
+                                ftu.CancelAsync();
                             }
                             Close();
                         }
@@ -1098,8 +1095,8 @@ namespace JalmeDor
             // Progress is reported only when Count / 100 is over 500, which means Count of at
             // least 50100, and then only every Count/100 rows. For example, Count 60000 gives an
             // update every 600 rows, about each 1%.
-            int i50 = Count / 100; //整数
-            if (i50 != 0 && CurIndex % i50 == 0 && i50 > 500)
+            int step = Count / 100; //整数
+            if (step != 0 && CurIndex % step == 0 && step > 500)
             {
                 string s = string.Format(StatusText+" {0} / {1}", CurIndex, Count);
                  SetStatusText(s, (int)((decimal)CurIndex / (decimal)Count * 100));
