@@ -77,11 +77,11 @@ namespace JalmeDor
                     dataGridView1.Columns.Clear();
                     // The first errorlist entry is the header built in StartUpload, with "失败原因" in
                     // column 0. It becomes the grid's column titles.
-                    string[] strarr = (string[])errorlist[0];
-                    for (int i = 0; i < strarr.Length; i++)
+                    string[] title = (string[])errorlist[0];
+                    for (int i = 0; i < title.Length; i++)
                     {
                         DataGridViewTextBoxColumn dgvtbc = new DataGridViewTextBoxColumn();
-                        dgvtbc.HeaderText = strarr[i];
+                        dgvtbc.HeaderText = title[i];
                         dgvtbc.Name = "col" + i;
                         dataGridView1.Columns.Add(dgvtbc);
                     }
@@ -125,11 +125,11 @@ namespace JalmeDor
                 for (int i = 0; i < errorlist.Count; i++)
                 {
                     string str = "";
-                    string[] strarr = (string[])errorlist[i];
-                    for (int j = 0; j < strarr.Length; j++)
+                    string[] row = (string[])errorlist[i];
+                    for (int j = 0; j < row.Length; j++)
                     {
-                        str += "\"" + FileUploader.ImportHelper.CsvValue(strarr[j]) + "\"";
-                        if (j < strarr.Length - 1) str += ",";
+                        str += "\"" + FileUploader.ImportHelper.CsvValue(row[j]) + "\"";
+                        if (j < row.Length - 1) str += ",";
                     }
                     sw.WriteLine(str);
                     str = "";
@@ -186,18 +186,18 @@ namespace JalmeDor
             progressBar1.Value = Convert.ToInt32(0.05 * progressBar1.Maximum);
             // recordlist[0] is taken as the header row. loadfile returning true with zero rows
             // would throw here.
-            string[] strarr = (string[])recordlist[0];
-            string[] newstrarr = new string[14];
+            string[] first = (string[])recordlist[0];
+            string[] relist = new string[14];
 
             // The error header shifts the source header right by one to free column 0 for the
             // reason. Only the first 13 source columns fit into the 14 slots.
-            Array.Copy(strarr, 0, newstrarr, 1, Math.Min(13, strarr.Length));
+            Array.Copy(first, 0, relist, 1, Math.Min(13, first.Length));
 
-            newstrarr[0] = "失败原因";
+            relist[0] = "失败原因";
             // The header goes into rightlist too, so data rows there start at index 1. That is why
             // currentindex starts at 1.
-            rightlist.Add(strarr);
-            errorlist.Add(newstrarr);
+            rightlist.Add(first);
+            errorlist.Add(relist);
             promptlbl.Text = "文件检测中...";
 
             progressBar1.Value = Convert.ToInt32(0.2 * progressBar1.Maximum);
@@ -446,17 +446,17 @@ namespace JalmeDor
                     errormsg = "";
 
                     Tcustomerrecord record = new Tcustomerrecord();
-                    string[] strarr = (string[])recordlist[i];
+                    string[] row = (string[])recordlist[i];
                     // A blank CSV line is read back as a null row and skipped.
-                    if (strarr == null) continue;
-                    string[] strarr1 = new string[14];
+                    if (row == null) continue;
+                    string[] relist = new string[14];
 
                     int k = 0;
                     for (int j = 0; j < 13; j++)
                     {
                         // Short rows read missing columns as "", so a row without a name column is
                         // rejected rather than throwing.
-                        strt = (k >= strarr.Length) ? "" : strarr[k];
+                        strt = (k >= row.Length) ? "" : row[k];
                         if (strt == null) strt = "";
                         switch (j)
                         {
@@ -528,21 +528,21 @@ namespace JalmeDor
                     {
                         // Error rows keep the import order, so each value sits under its source
                         // column in the shifted header.
-                        strarr1[0] = errormsg;
-                        strarr1[1] = record.Pcode;
-                        strarr1[2] = record.CompanyName;
-                        strarr1[3] = record.Address;
-                        strarr1[4] = record.Postal;
-                        strarr1[5] = record.Fax;
-                        strarr1[6] = record.Weburl;
-                        strarr1[7] = record.Person;
-                        strarr1[8] = record.Postion;
-                        strarr1[9] = record.Tel;
-                        strarr1[10] = record.Mobile;
-                        strarr1[11] = record.QQ;
-                        strarr1[12] = record.Email;
-                        strarr1[13] = record.Memo;
-                        errorlist.Add(strarr1);
+                        relist[0] = errormsg;
+                        relist[1] = record.Pcode;
+                        relist[2] = record.CompanyName;
+                        relist[3] = record.Address;
+                        relist[4] = record.Postal;
+                        relist[5] = record.Fax;
+                        relist[6] = record.Weburl;
+                        relist[7] = record.Person;
+                        relist[8] = record.Postion;
+                        relist[9] = record.Tel;
+                        relist[10] = record.Mobile;
+                        relist[11] = record.QQ;
+                        relist[12] = record.Email;
+                        relist[13] = record.Memo;
+                        errorlist.Add(relist);
                     }
                     else rightlist.Add(record);
                 }
@@ -563,11 +563,11 @@ namespace JalmeDor
             if (errorlist.Count > 1)
             {
                 dataGridView1.Columns.Clear();
-                string[] strarr = (string[])errorlist[0];
-                for (int i = 0; i < strarr.Length; i++)
+                string[] title = (string[])errorlist[0];
+                for (int i = 0; i < title.Length; i++)
                 {
                     DataGridViewTextBoxColumn dgvtbc = new DataGridViewTextBoxColumn();
-                    dgvtbc.HeaderText = strarr[i];
+                    dgvtbc.HeaderText = title[i];
                     dgvtbc.Name = "col" + i;
                     dataGridView1.Columns.Add(dgvtbc);
                 }
@@ -595,8 +595,6 @@ namespace JalmeDor
                 lookbtn.Visible = errorlist.Count > 1;
                 OutBtn.Visible = errorlist.Count > 1;
                 progressBar1.Value = progressBar1.Maximum;
-                lookbtn.Visible = errorlist.Count > 1;
-                OutBtn.Visible = errorlist.Count > 1;
                 for (int i = 1; i < errorlist.Count; i++)
                 {
                     string[] arr = (string[])errorlist[i];
