@@ -275,8 +275,8 @@ namespace Bradavio.StockManager.Client
 
         private void frmChat_Load(object sender, EventArgs e)
         {
-            String selfName=ChatToUserInfo.RealName==""? ChatToUserInfo.UserName:ChatToUserInfo.RealName+"("+ChatToUserInfo.UserName+")";
-            this.Text = "与" +selfName+ "聊天中";
+            String chatToName=ChatToUserInfo.RealName==""? ChatToUserInfo.UserName:ChatToUserInfo.RealName+"("+ChatToUserInfo.UserName+")";
+            this.Text = "与" +chatToName+ "聊天中";
         }
 
         public void HandleOffMsgSaved(string msg)
