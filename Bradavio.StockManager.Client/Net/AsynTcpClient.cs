@@ -369,11 +369,11 @@ namespace Bradavio.StockManager.Client.Net
                 }
 
                 // Only the recv bytes received are copied and decoded.
-                byte[] buffer2 = new byte[recv];
-                Array.Copy(buffer, buffer2, recv);
+                byte[] received = new byte[recv];
+                Array.Copy(buffer, received, recv);
 
-                string text = this.Encode.GetString(buffer2);
-                RaiseOnReceive("收到数据。", text, buffer2);
+                string text = this.Encode.GetString(received);
+                RaiseOnReceive("收到数据。", text, received);
 
                 // The next receive is started once the handlers have taken this data, so no later
                 // data overtakes it.
